@@ -1,0 +1,17 @@
+using System.Collections;
+using UnityEngine;
+
+public static class CoroutineUtil
+{
+    /// <summary>
+    /// Uses unscaled real time, so the wait still ends while Time.timeScale is zero.
+    /// </summary>
+    public static IEnumerator WaitForRealSeconds(float time)
+    {
+        float start = Time.realtimeSinceStartup;
+        while (Time.realtimeSinceStartup < start + time)
+        {
+            yield return null;
+        }
+    }
+}

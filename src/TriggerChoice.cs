@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets the choice named by _key to 1 when "activeChoice" turns on; every instance sharing the
+/// switch sets its own key.
+/// </summary>
+public class TriggerChoice : MonoBehaviour
+{
+    public string _key;
+
+    // Use this for initialization
+    void Start()
+    {
+        if (SwitchController.interrupteurs.ContainsKey("activeChoice"))
+        {
+            SwitchController.interrupteurs.Remove("activeChoice");
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (SwitchController.interrupteurs.ContainsKey("activeChoice"))
+        {
+            if (SwitchController.interrupteurs["activeChoice"] == true)
+            {
+                ChoiceControl.instance.choiceKeys[_key] = 1;
+                SwitchController.TurnSwitch("activeChoice", false);
+            }
+        }
+    }
+}

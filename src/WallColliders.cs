@@ -1,0 +1,62 @@
+using UnityEngine;
+
+/// <summary>
+/// Records whether this trigger overlaps movable objects ("Moving", "Caisse") or "Walls". Each flag
+/// is a single bool, not a count, so leaving one of two overlapping colliders clears it while the
+/// other is still inside.
+/// </summary>
+public class WallColliders : MonoBehaviour {
+
+    private bool isColliding;
+    private bool isWalling;
+
+    private bool CollideHorizontal;
+    private bool CollideVertical;
+
+    void Start () {
+	}
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.tag == "Moving" || other.tag == "Caisse")
+        {
+            isColliding = true;
+        }
+
+        if (other.tag == "Walls")
+        {
+            isWalling = true;
+        }
+
+    }
+
+    private void OnTriggerStay2D(Collider2D other)
+    {
+
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+
+        if (other.tag == "Moving" || other.tag == "Caisse")
+        {
+            isColliding = false;
+        }
+
+        if (other.tag == "Walls")
+        {
+            isWalling = false;
+        }
+
+    }
+
+    public bool GetIsColliding()
+    {
+        return isColliding;
+    }
+
+    public bool GetIsWalling()
+    {
+        return isWalling;
+    }
+}
