@@ -129,7 +129,7 @@ public class BonusController : MonoBehaviour {
          Camera.main.GetComponent<SmoothCamera2D>().activeScroll = true;
         yield return new WaitForSeconds(.48f);
         Bibliotheque.bibliotheque["character"].GetComponent<CharacterControllerScript>().anim.SetInteger("NumAnimScenario", -1);
-        Bibliotheque.bibliotheque["cinematicScripts"].GetComponent<MoveCharacter>().Move(Bibliotheque.bibliotheque["character"], "", 5.3f, 1, scrolling:false);
+        Bibliotheque.bibliotheque["cinematicScripts"].GetComponent<MoveCharacter>().Move(Bibliotheque.bibliotheque["character"], "", 5.3f, 1, suite:false);
         yield return new WaitForSeconds(.15f);
         Bibliotheque.bibliotheque["character"].GetComponent<CharacterControllerScript>().controlOK = true;
         GetComponents<BoxCollider2D>()[1].enabled = true;

@@ -18,7 +18,7 @@ public class CriScript : MonoBehaviour
         {
             // Each stay step shifts the target by maxWindSpeed/10 (0.3 with the default) along the
             // parent's run direction.
-            other.transform.parent.GetComponent<Rigidbody2D>().MovePosition(new Vector2(((other.transform.position.x + (maxWindSpeed / 10) * transform.parent.GetComponent<CharacterControllerScript>().getSpeedDirection()), other.transform.position.y)));
+            other.transform.parent.GetComponent<Rigidbody2D>().MovePosition(new Vector2((other.transform.position.x + (maxWindSpeed / 10) * transform.parent.GetComponent<CharacterControllerScript>().getSpeedDirection()), other.transform.position.y));
         }
     }
 }

@@ -468,4 +468,13 @@ public class MegamolonScript : EnemyScript
     {
         return fallen;
     }
+
+    // Ends the megamolon once it has caught the player: it stops where it is.
+    public void Dead()
+    {
+        immobile = true;
+        GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+        anim.SetBool("Depart", false);
+        anim.SetBool("Mort", true);
+    }
 }

@@ -1214,7 +1214,7 @@ public class NaqqScript : MonoBehaviour
 
     public void NextAction(int numCutscene)
     {
-        StartCoroutine(GameObject.Find("Manager_" + numCutscene).GetComponent<CinematicManager>().WaitPause());
+        StartCoroutine(GameObject.Find("Manager_" + numCutscene).GetComponent<CinematicManager>().WaitPause(0f, "Character"));
     }
 
     public void DialogueDos(int value)

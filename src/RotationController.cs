@@ -1036,12 +1036,12 @@ public class RotationController : MonoBehaviour
                 foreach (Transform child in worldEnemy.transform)
                 {
                     child.GetComponent<Rigidbody2D>().AddForce(new Vector2(-50.0f, 0f));
-                    child.GetComponent<CythotekScript>().setImmobile(false);
+                    child.GetComponent<GardeMobile>().setImmobile(false);
                     child.transform.rotation = new Quaternion(0, 0, 0, 0);
 
                     if (Random.Range(0, 2) > 0)
                     {
-                        child.GetComponent<CythotekScript>().Flip(false);
+                        child.GetComponent<GardeMobile>().Flip(false);
                     }
                 }
             }
