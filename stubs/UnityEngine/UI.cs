@@ -94,6 +94,28 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
+    public enum EventTriggerType { Select, Deselect }
+
+    /// <summary>Calls set in the scene for an object's selection events.</summary>
+    public class EventTrigger : MonoBehaviour
+    {
+        public class Entry
+        {
+            public EventTriggerType eventID;
+            public UnityEvent callback = new UnityEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        internal static void Raise(GameObject target, EventTriggerType type)
+        {
+            if (target == null) return;
+            foreach (EventTrigger trigger in target.GetComponents<EventTrigger>())
+                foreach (Entry entry in trigger.triggers.ToArray())
+                    if (entry.eventID == type) entry.callback.Invoke();
+        }
+    }
+
     public class EventSystem : MonoBehaviour
     {
         private static EventSystem _current;
@@ -108,7 +130,14 @@ namespace UnityEngine.EventSystems
 
         public GameObject currentSelectedGameObject { get { return _selected; } }
 
-        public void SetSelectedGameObject(GameObject selected) { _selected = selected; }
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            if (selected == _selected) return;
+            GameObject old = _selected;
+            _selected = selected;
+            EventTrigger.Raise(old, EventTriggerType.Deselect);
+            EventTrigger.Raise(selected, EventTriggerType.Select);
+        }
 
         private void OnEnable()
         {
