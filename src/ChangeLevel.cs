@@ -119,6 +119,7 @@ public class ChangeLevel : UnityEngine.MonoBehaviour
 
 	IEnumerator FadeScene(string value){
         yield return new WaitForSeconds(0.1f);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(value);
     }
 
 	// Update is called once per frame

@@ -52,7 +52,7 @@ public static class Scenes
         menu.buttonFR = LanguageButton(canvas, menu, "ButtonFrench", "Français", 1);
     }
 
-    static GameObject MainCamera()
+    public static GameObject MainCamera()
     {
         GameObject cam = new GameObject("Main Camera");
         cam.tag = "MainCamera";
@@ -63,7 +63,7 @@ public static class Scenes
         return cam;
     }
 
-    static GameObject UiText(GameObject parent, string name, string text)
+    public static GameObject UiText(GameObject parent, string name, string text)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent.transform);

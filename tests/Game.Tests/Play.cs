@@ -23,6 +23,45 @@ public abstract class Play : IDisposable
         Host.Run(1f);
     }
 
+    /// <summary>The game from its start, then a scene built as its scene file would hold it.</summary>
+    protected static void StartThenLoad(string scene, Action build)
+    {
+        Host.SceneBuilders[scene] = build;
+        Host.LoadSceneNow(Scenes.First);
+        Host.Frame();
+        Host.LoadSceneNow(scene);
+        Host.Frame();
+    }
+
+    protected static GameObject Text(string name, string text = "") { return Scenes.UiText(Canvas(), name, text); }
+
+    protected static GameObject Canvas()
+    {
+        GameObject canvas = GameObject.Find("Canvas") ?? new GameObject("Canvas");
+        if (canvas.GetComponent<Canvas>() == null) canvas.AddComponent<Canvas>();
+        return canvas;
+    }
+
+    /// <summary>The scene-transition gauge: six sliders on a canvas of their own.</summary>
+    protected static TransitionJaugeScript Gauge()
+    {
+        GameObject canvas = new GameObject("CanvasJauge");
+        canvas.AddComponent<Canvas>();
+        TransitionJaugeScript gauge = canvas.AddComponent<TransitionJaugeScript>();
+        gauge.myCanvas = canvas.GetComponent<Canvas>();
+        gauge.valuePlus = 0.5f;
+        gauge.lesJauge = new UnityEngine.UI.Slider[6];
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject slider = new GameObject("Jauge" + i);
+            slider.transform.SetParent(canvas.transform);
+            gauge.lesJauge[i] = slider.AddComponent<UnityEngine.UI.Slider>();
+        }
+        return gauge;
+    }
+
+    protected static string TextOf(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
+
     protected static string ActiveScene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
     public void Dispose()
