@@ -72,6 +72,16 @@ public class HSController : MonoBehaviour {
             print("There was an error getting the high score: " + hs_get.error);
             GetComponent<LeaderboardController>().connectionProblem();
         }
+        else
+        {
+            // The reply holds a row a line, "rank<TAB>name<TAB>score"; each column fills its entry.
+            LeaderboardController board = GetComponent<LeaderboardController>();
+            string[] rows = hs_get.text.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+            board.rankHS[table] = string.Join("\n", System.Array.ConvertAll(rows, r => r.Split('\t')[0]));
+            board.userHS[table] = string.Join("\n", System.Array.ConvertAll(rows, r => r.Split('\t')[1]));
+            board.scoreHS[table] = string.Join("\n", System.Array.ConvertAll(rows, r => r.Split('\t')[2]));
+            if (last) board.DisplayTopTen(table);
+        }
 
     }
 

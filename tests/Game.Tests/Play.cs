@@ -60,6 +60,16 @@ public abstract class Play : IDisposable
         return gauge;
     }
 
+    /// <summary>Runs frames until the condition holds, for replies that come from another thread.</summary>
+    protected static void FramesUntil(Func<bool> condition)
+    {
+        for (int i = 0; i < 500 && !condition(); i++)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(10);
+        }
+    }
+
     protected static string TextOf(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 
     protected static string ActiveScene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
