@@ -44,7 +44,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToList()) DestroyNow(go, false);
             objects.Clear(); coroutines.Clear(); destroyQueue.Clear(); awakeQueue.Clear(); resources.Clear();
             SceneBuilders.Clear(); ScenesInBuild.Clear(); Errors.Clear();
-            pendingScene = null; loading = 0; fixedAccumulator = 0; FrameCount = 0; QuitRequested = false; Clipboard = "";
+            pendingScene = null; loading = 0; mouseOver = null; mousePressed = null; fixedAccumulator = 0; FrameCount = 0; QuitRequested = false; Clipboard = "";
             TextChanged = null;
             Time.ResetClock(); Input.ResetState(); Physics2D.ResetState(); Random.InitState(0);
             Time.timeScale = 1;
@@ -305,6 +305,7 @@ namespace UnityEngine
                 Time.inFixedStep = false;
                 RunStarts();
             }
+            MouseMessages();
             Broadcast(Running(), "Update");
             ResumeCoroutines();
             Broadcast(Running(), "LateUpdate");
@@ -320,6 +321,31 @@ namespace UnityEngine
         {
             int frames = (int)Math.Round(seconds / FrameTime);
             for (int i = 0; i < frames && !QuitRequested; i++) Frame();
+        }
+
+        private static Collider2D mouseOver, mousePressed;
+
+        /// <summary>OnMouseEnter, Exit, Down and Up for the collider under the mouse, seen from the main camera.</summary>
+        private static void MouseMessages()
+        {
+            Camera cam = Camera.main;
+            Collider2D over = cam == null ? null : Physics2D.OverlapPoint(cam.ScreenToWorldPoint(Input.mousePosition));
+            if (over != mouseOver)
+            {
+                if (mouseOver != null) SendToObject(mouseOver.gameObject, "OnMouseExit");
+                mouseOver = over;
+                if (over != null) SendToObject(over.gameObject, "OnMouseEnter");
+            }
+            if (Input.GetMouseButtonDown(0) && over != null)
+            {
+                mousePressed = over;
+                SendToObject(over.gameObject, "OnMouseDown");
+            }
+            if (Input.GetMouseButtonUp(0) && mousePressed != null)
+            {
+                SendToObject(mousePressed.gameObject, "OnMouseUp");
+                mousePressed = null;
+            }
         }
 
         private static void RunStarts()

@@ -294,6 +294,15 @@ namespace UnityEngine
             return Raycast(start, end - start, (end - start).magnitude, layerMask);
         }
 
+        internal static Collider2D OverlapPoint(Vector2 point)
+        {
+            return LiveColliders().FirstOrDefault(c =>
+            {
+                Bounds b = c.bounds;
+                return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
+            });
+        }
+
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
         {
             foreach (Collider2D c in LiveColliders())

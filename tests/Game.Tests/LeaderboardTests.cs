@@ -56,13 +56,13 @@ public class LeaderboardTests : Play
     }
 
     [Fact]
-    public void ARequestWithAWrongHashIsRefused()
+    public async System.Threading.Tasks.Task ARequestWithAWrongHashIsRefused()
     {
         int port = FreePort();
         using (new LeaderboardServer(port, Path.Combine(Path.GetTempPath(), "none.txt"), Secret))
         using (HttpClient client = new HttpClient())
         {
-            HttpResponseMessage reply = client.GetAsync("http://127.0.0.1:" + port + "/php/display.php?table=scores_lvl0&hash=0123").Result;
+            HttpResponseMessage reply = await client.GetAsync("http://127.0.0.1:" + port + "/php/display.php?table=scores_lvl0&hash=0123");
             Assert.Equal(HttpStatusCode.Forbidden, reply.StatusCode);
         }
     }
