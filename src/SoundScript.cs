@@ -177,6 +177,10 @@ public class SoundScript : MonoBehaviour
 
     public void UnloadMusic(string name)
     {
+        if (!tabMusics.ContainsKey(name))
+        {
+            return;
+        }
         Destroy(tabMusics[name]);
         tabMusics.Remove(name);
     }
@@ -194,6 +198,10 @@ public class SoundScript : MonoBehaviour
 
     public void UnloadSound(string name)
     {
+        if (!tabSounds.ContainsKey(name))
+        {
+            return;
+        }
         Destroy(tabSounds[name]);
         tabSounds.Remove(name);
     }

@@ -1,0 +1,75 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : Play
+{
+    static void PlayLevel(string name, System.Action<GameController> extra = null)
+    {
+        LevelScene.Register(name, 1, 1, extra);
+        Host.LoadSceneNow(Scenes.First);
+        Host.Frame();
+        Host.LoadSceneNow(name);
+        Host.Run(0.1f);
+    }
+
+    static void Exit(float x)
+    {
+        LevelScene.Zone<ExitController>("Exit", x).tag = "Zone_Exit";
+    }
+
+    [Fact]
+    public void ALevelSavesItselfAndItsExitLoadsTheNextLevel()
+    {
+        PlayLevel("level1_1", game => Exit(3));
+        string save = Path.Combine(dataPath, "data.dat");
+        Assert.True(File.Exists(save));
+        DataControl.control.nomLevel = "";
+        DataControl.control.Load();
+        Assert.Equal("level1_1", DataControl.control.nomLevel);
+
+        Line(KeyCode.RightArrow);
+        Host.Run(3);
+        Assert.Equal("level1_2", ActiveScene);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ALevelThatSaysNotToSaveLeavesTheSaveAlone()
+    {
+        PlayLevel("level1_1", game => game._save = false);
+        Assert.False(File.Exists(Path.Combine(dataPath, "data.dat")));
+    }
+
+    [Fact]
+    public void EscapeOpensAPortalHome()
+    {
+        PlayLevel("level1_1");
+        Line(KeyCode.Escape);
+        Assert.False(GameController.echap);
+        Line(KeyCode.Escape);
+        Assert.True(GameController.echap);
+        Host.Run(3);
+        Assert.Equal("chambre", ActiveScene);
+    }
+
+    [Fact]
+    public void DeathReloadsTheLevelAtItsCheckpointAndCountsIt()
+    {
+        PlayLevel("level1_1", game =>
+        {
+            TriggerCheckpoint checkpoint = LevelScene.Zone<TriggerCheckpoint>("Checkpoint", 1.5f);
+            checkpoint._saveRotation = false;
+            SpawnPoint spawn = new GameObject("Spawn").AddComponent<SpawnPoint>();
+            spawn.transform.position = new Vector3(1.5f, -0.1f, 0);
+            spawn._cible = GameObject.Find("vridniX");
+            LevelScene.Zone<DeathCharacter>("Spikes", 4);
+        });
+        Line(KeyCode.RightArrow);
+        Host.Run(2);
+        Assert.Equal("level1_1", ActiveScene);
+        Assert.True(TryAgainScript.instance.alreadyDead);
+        Assert.Equal(1.5f, GameObject.Find("vridniX").transform.position.x, 1);
+        Assert.Contains("<Deaths>1</Deaths>", File.ReadAllText(Path.Combine(dataPath, "dataLevels.xml")));
+    }
+}
