@@ -20,6 +20,15 @@ public static class LevelScene
             portal.AddComponent<ExitController>();
             return portal;
         }));
+        Host.RegisterResource("Prefabs/Others/saving", Host.BuildAsset(() =>
+        {
+            GameObject saving = new GameObject("saving");
+            GameObject icon = new GameObject("Icon");
+            icon.transform.SetParent(saving.transform);
+            icon.AddComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+            icon.AddComponent<FadeColor>();
+            return saving;
+        }));
     }
 
     static void Build(int world, int level, Action<GameController> extra)

@@ -27,6 +27,8 @@ public class LevelTests : Play
         DataControl.control.nomLevel = "";
         DataControl.control.Load();
         Assert.Equal("level1_1", DataControl.control.nomLevel);
+        Host.Run(1.6f);
+        Assert.NotNull(GameObject.Find("saving"));
 
         Line(KeyCode.RightArrow);
         Host.Run(3);
@@ -71,5 +73,56 @@ public class LevelTests : Play
         Assert.True(TryAgainScript.instance.alreadyDead);
         Assert.Equal(1.5f, GameObject.Find("vridniX").transform.position.x, 1);
         Assert.Contains("<Deaths>1</Deaths>", File.ReadAllText(Path.Combine(dataPath, "dataLevels.xml")));
+    }
+
+    [Fact]
+    public void TheCharacterAnswersTheKeys()
+    {
+        foreach (string fx in new[] { "Prefabs/FX/FXDash", "Prefabs/FX/TraineeDash" })
+            Host.RegisterResource(fx, Host.BuildAsset(() =>
+            {
+                GameObject go = new GameObject(fx);
+                go.AddComponent<ParticleSystem>();
+                return go;
+            }));
+        PlayLevel("level1_1", game =>
+        {
+            GameObject.Find("vridniX").GetComponent<CharacterControllerScript>()._canDash = true;
+            GameObject wall = new GameObject("Wall");
+            wall.layer = LevelScene.WallLayer;
+            wall.transform.position = new Vector3(2.2f, 4, 0);
+            wall.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 6);
+        });
+        CharacterControllerScript chara = LevelScene.Chara;
+        Rigidbody2D body = chara.GetComponent<Rigidbody2D>();
+        Input.Press(KeyCode.RightArrow);
+        Host.Run(0.1f);
+        Assert.Equal(1, chara.speedDirection);
+        Assert.Equal(5.3f, body.velocity.x, 2);
+
+        Input.Press(KeyCode.C);
+        Host.Run(0.1f);
+        Assert.Equal(-1, chara.speedDirection);
+        Assert.Equal(-5.3f, body.velocity.x, 2);
+
+        Input.Press(KeyCode.Space);
+        Host.Run(0.1f);
+        Assert.True(body.velocity.y > 5);
+        Assert.False(chara.getIsGrounded());
+
+        Input.Press(KeyCode.Space);
+        Host.Frame();
+        Assert.True(body.velocity.x < -20);
+
+        Host.Run(1);
+        chara.MoveCharacter(1, 5.3f, true);
+        chara.transform.position = new Vector3(1.75f, 3, 0);
+        body.velocity = new Vector2(0, 0);
+        Host.Run(0.1f);
+        Input.Press(KeyCode.Space);
+        Host.Frame();
+        Assert.True(chara.anim.GetBool("WallJump"));
+        Assert.True(body.velocity.y > 5);
+        Assert.Empty(Host.Errors);
     }
 }
