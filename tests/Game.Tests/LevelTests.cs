@@ -125,4 +125,61 @@ public class LevelTests : Play
         Assert.True(body.velocity.y > 5);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void PropsLaunchTeleportBreakAndMove()
+    {
+        PlayLevel("level1_1", game =>
+        {
+            CatapulteScript catapult = LevelScene.Zone<CatapulteScript>("Catapult", 1);
+            catapult.gameObject.AddComponent<SpriteRenderer>();
+            catapult.gameObject.AddComponent<Animator>();
+            catapult.state = 1;
+            catapult.baseCatapulte = new GameObject("Base").transform;
+            catapult.baseCatapulte.position = new Vector3(1, -1, 0);
+            TeleportScript teleport = LevelScene.Zone<TeleportScript>("Teleport", 10.5f);
+            teleport._sortieTP = new GameObject("Out");
+            teleport._sortieTP.transform.position = new Vector3(20, 5, 0);
+            teleport._cam = Camera.main.gameObject;
+            DashDestructible wall = LevelScene.Zone<DashDestructible>("Breakable", 31, 3);
+            GameObject platform = new GameObject("Platform");
+            foreach (float x in new[] { 0f, 3f }) new GameObject("End").transform.SetParent(platform.transform);
+            platform.transform.GetChild(0).position = new Vector3(40, -5, 0);
+            platform.transform.GetChild(1).position = new Vector3(43, -5, 0);
+            GameObject moving = new GameObject("Moving");
+            moving.transform.SetParent(platform.transform);
+            moving.transform.position = new Vector3(41, -5, 0);
+            moving.AddComponent<MovingPlatform>().speed = 0.1f;
+        });
+        CharacterControllerScript chara = LevelScene.Chara;
+        Rigidbody2D body = chara.GetComponent<Rigidbody2D>();
+        Input.Press(KeyCode.RightArrow);
+        Host.Run(0.2f);
+        Assert.Equal(24f, body.velocity.y);
+
+        Host.Run(1);
+        body.velocity = new Vector2(0, 0);
+        chara.transform.position = new Vector3(9.5f, -0.1f, 0);
+        chara.MoveCharacter(1, 5.3f, true);
+        Host.Run(0.3f);
+        Assert.InRange(chara.transform.position.x, 20f, 21.5f);
+        Assert.Equal(5f, chara.transform.position.y, 0);
+
+        chara.transform.position = new Vector3(30, 3, 0);
+        chara.SetDash(true);
+        Host.Run(0.1f);
+        Assert.False(GameObject.Find("Breakable").GetComponent<Collider2D>().enabled);
+
+        Transform moving = GameObject.Find("Moving").transform;
+        float min = 99, max = 0;
+        for (int i = 0; i < 100; i++)
+        {
+            Host.Frame();
+            min = Mathf.Min(min, moving.position.x);
+            max = Mathf.Max(max, moving.position.x);
+        }
+        Assert.Equal(40f, min, 2);
+        Assert.Equal(43f, max, 2);
+        Assert.Empty(Host.Errors);
+    }
 }
