@@ -182,4 +182,36 @@ public class LevelTests : Play
         Assert.Equal(43f, max, 2);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void ASecretCarriedToTheExitAndATrophySwitchAreSaved()
+    {
+        PlayLevel("level1_1", game =>
+        {
+            Exit(3);
+            GameObject secret = new GameObject("Secret");
+            secret.transform.position = new Vector3(1.5f, 0, 0);
+            CircleCollider2D pill = secret.AddComponent<CircleCollider2D>();
+            pill.isTrigger = true;
+            new GameObject("Pill").transform.SetParent(secret.transform);
+            secret.AddComponent<SecretObject>()._identifiant = 4;
+            new GameObject("TrophySwitch").AddComponent<TriggerActiveSecret>();
+            new GameObject("Trophy").AddComponent<TrophyCheck>()._numTrophy = 0;
+        });
+        SwitchController.TurnSwitch("Secret", true);
+        Line();
+        Assert.True(DataControl.control._trophiesFind[0]);
+        DataControl.control._trophiesFind[0] = false;
+        DataControl.control.Load();
+        Assert.True(DataControl.control._trophiesFind[0]);
+
+        LevelScene.Register("level1_2", 1, 2, game => new GameObject("Trophy").AddComponent<TrophyCheck>()._numTrophy = 0);
+        Line(KeyCode.RightArrow);
+        Host.Run(3);
+        Assert.Equal("level1_2", ActiveScene);
+        DataControl.control._secretsFind[4] = false;
+        DataControl.control.Load();
+        Assert.True(DataControl.control._secretsFind[4]);
+        Assert.Null(GameObject.Find("Trophy"));
+    }
 }

@@ -14,6 +14,10 @@ public abstract class Play : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
         Scenes.Register();
+        // The game's static state, as a new run of the program has it.
+        SwitchController.interrupteurs.Clear();
+        GameController.pause = false;
+        GameController.rotationNow = false;
     }
 
     /// <summary>As the start does with a line: the key for one frame, then a second of game time.</summary>
