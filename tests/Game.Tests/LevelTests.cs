@@ -214,4 +214,38 @@ public class LevelTests : Play
         Assert.True(DataControl.control._secretsFind[4]);
         Assert.Null(GameObject.Find("Trophy"));
     }
+
+    [Fact]
+    public void ARotationBallTurnsTheLevelAQuarterAndACheckpointRestartRestoresIt()
+    {
+        PlayLevel("level1_1", game =>
+        {
+            Camera.main.gameObject.AddComponent<CameraShake>();
+            new GameObject("Hoops");
+            new GameObject("RotationController").AddComponent<RotationController>();
+            GameObject level = new GameObject("Level");
+            level.tag = "Level";
+            GameObject rotations = new GameObject("Rotations");
+            rotations.transform.SetParent(level.transform);
+            RotationBall ball = LevelScene.Zone<RotationBall>("Ball", 1.5f);
+            ball.gameObject.AddComponent<SpriteRenderer>();
+            ball.transform.SetParent(rotations.transform);
+            ball.sens = 1;
+            LevelScene.Zone<TriggerCheckpoint>("Checkpoint", 6);
+            LevelScene.Zone<DeathCharacter>("Spikes", 8);
+        });
+        Line(KeyCode.RightArrow);
+        Host.Run(2);
+        RotationController rotation = GameObject.Find("RotationController").GetComponent<RotationController>();
+        Assert.Equal(1, rotation.GetRotationState());
+        Assert.Equal(270f, GameObject.Find("Level").transform.eulerAngles.z, 0);
+        LevelScene.Chara.transform.position = new Vector3(6, 0, 0);
+        Host.Run(0.1f);
+        LevelScene.Chara.transform.position = new Vector3(8, 0, 0);
+        Host.Run(1);
+        Assert.True(TryAgainScript.instance.alreadyDead);
+        Assert.Equal(1, GameObject.Find("RotationController").GetComponent<RotationController>().GetRotationState());
+        Assert.Equal(270f, GameObject.Find("Level").transform.eulerAngles.z, 0);
+        Assert.Empty(Host.Errors);
+    }
 }
