@@ -17,7 +17,7 @@ public static class LevelScene
         {
             GameObject portal = new GameObject("new sortie");
             portal.AddComponent<BoxCollider2D>().isTrigger = true;
-            portal.AddComponent<ExitController>();
+            portal.AddComponent<ExitController>().fakeExit = true;
             return portal;
         }));
         Host.RegisterResource("Prefabs/Others/saving", Host.BuildAsset(() =>

@@ -18,6 +18,10 @@ public abstract class Play : IDisposable
         SwitchController.interrupteurs.Clear();
         GameController.pause = false;
         GameController.rotationNow = false;
+        OptionsController._isOptions = false;
+        ProgressController._isProgress = false;
+        SelectionController._isSelection = false;
+        BonusController._isBonus = false;
     }
 
     /// <summary>As the start does with a line: the key for one frame, then a second of game time.</summary>
