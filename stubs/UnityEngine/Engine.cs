@@ -38,14 +38,17 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>The game's writable data folder: GAME_DATA_PATH, or "GameData" in the working folder.</summary>
+        /// <summary>
+        /// The game's writable data folder: GAME_DATA_PATH, or "GameData" in the working folder.
+        /// Like the editor's Assets folder, it holds a Resources folder.
+        /// </summary>
         public static string dataPath
         {
             get
             {
                 string path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
                 if (string.IsNullOrEmpty(path)) path = Path.Combine(Environment.CurrentDirectory, "GameData");
-                Directory.CreateDirectory(path);
+                Directory.CreateDirectory(Path.Combine(path, "Resources"));
                 return path;
             }
         }
