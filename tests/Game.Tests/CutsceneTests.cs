@@ -113,4 +113,50 @@ public class CutsceneTests : Play
         }
         finally { SmartLocalization.LanguageManager.LanguageFolders.Remove(lines); }
     }
+
+    [Fact]
+    public void SwitchesAndZonesDriveTheCameraEffectsAndTheBackground()
+    {
+        PlayLevel(game =>
+        {
+            GameObject cam = Camera.main.gameObject;
+            cam.AddComponent<Fisheye>();
+            cam.AddComponent<MotionBlur>();
+            cam.AddComponent<BlurOptimized>();
+            cam.AddComponent<Vortex>();
+            cam.AddComponent<Vortex>();
+            cam.AddComponent<BloomOptimized>();
+            cam.AddComponent<FilterController>();
+            new GameObject("FilterSwitch").AddComponent<TriggerActivateFilter>();
+            new GameObject("StopBackground").AddComponent<TriggerStopBackground>();
+            new GameObject("Background").AddComponent<BackgroundMoving>();
+            TriggerZoom zoom = LevelScene.Zone<TriggerZoom>("Zoom", 1.5f);
+            zoom.distance = 1;
+            zoom.duration = 0.1f;
+            LevelScene.Zone<TriggerMoveBackground>("MoveBackground", 3);
+        });
+        ActionSwitch step = GameObject.Find("CinematicScripts").GetComponent<ActionSwitch>();
+        step.LaunchActionSwitch(0, 1, "filterCam", true);
+        Input.Press(KeyCode.RightArrow);
+        Host.Run(0.7f);
+        Assert.Equal(6f, Camera.main.orthographicSize, 3);
+        Assert.True(BackgroundMoving.MoveOK);
+        Assert.False(Camera.main.GetComponent<SmoothCamera2D>().activeScroll);
+        Transform background = GameObject.Find("Background").transform;
+        float x = background.position.x;
+        Host.Run(0.5f);
+        Assert.True(background.position.x < x);
+        step.LaunchActionSwitch(0, 1, "stopBG", true);
+        Host.Frame();
+        Assert.False(BackgroundMoving.MoveOK);
+
+        Host.Run(14);
+        Camera cam1 = Camera.main;
+        Assert.True(cam1.GetComponent<Fisheye>().enabled && cam1.GetComponent<Fisheye>().strengthX > 0.05f);
+        step.LaunchActionSwitch(0, 1, "filterCam", false);
+        Host.Frame();
+        Assert.False(cam1.GetComponent<Fisheye>().enabled);
+        Assert.False(cam1.GetComponent<BlurOptimized>().enabled);
+        Assert.Empty(Host.Errors);
+    }
 }

@@ -22,6 +22,7 @@ public abstract class Play : IDisposable
         ProgressController._isProgress = false;
         SelectionController._isSelection = false;
         BonusController._isBonus = false;
+        BackgroundMoving.MoveOK = false;
     }
 
     /// <summary>As the start does with a line: the key for one frame, then a second of game time.</summary>
