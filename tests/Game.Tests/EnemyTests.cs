@@ -1,0 +1,101 @@
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : Play
+{
+    static void PlayLevel(int world, System.Action<GameController> extra)
+    {
+        LevelScene.Register("level" + world + "_1", world, 1, extra);
+        Host.LoadSceneNow(Scenes.First);
+        Host.Frame();
+        Host.LoadSceneNow("level" + world + "_1");
+        Host.Run(0.5f);
+    }
+
+    /// <summary>A creature as its prefab holds it: a body on the ground, named children, the animated sprite last.</summary>
+    public static GameObject Creature(string name, float x, params string[] parts)
+    {
+        GameObject creature = new GameObject(name);
+        creature.transform.position = new Vector3(x, -0.1f, 0);
+        creature.AddComponent<Rigidbody2D>().gravityScale = 0;
+        creature.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.8f);
+        foreach (string part in parts)
+        {
+            GameObject child = new GameObject(part);
+            child.transform.SetParent(creature.transform, false);
+        }
+        GameObject visual = new GameObject(name + "Visual");
+        visual.transform.SetParent(creature.transform, false);
+        visual.AddComponent<SpriteRenderer>();
+        visual.AddComponent<Animator>();
+        return creature;
+    }
+
+    /// <summary>The creature's feet, one of its named children.</summary>
+    static Transform Feet(GameObject creature, int child)
+    {
+        Transform feet = creature.transform.GetChild(child);
+        feet.localPosition = new Vector3(0, -0.45f, 0);
+        return feet;
+    }
+
+    [Fact]
+    public void WamnisPatrolTurnAtWallsAndAMegamolonsBodyKills()
+    {
+        Host.RegisterResource("Prefabs/Others/SoundsMegamolon", Host.BuildAsset(() =>
+        {
+            GameObject sounds = new GameObject("SoundsMegamolon");
+            sounds.AddComponent<SoundScriptPerso>();
+            return sounds;
+        }));
+        PlayLevel(2, game =>
+        {
+            new GameObject("Megamolons");
+            GameObject wall = new GameObject("Wall");
+            wall.layer = LevelScene.WallLayer;
+            wall.transform.position = new Vector3(-6, 0, 0);
+            wall.AddComponent<BoxCollider2D>().size = new Vector2(1, 4);
+
+            GameObject hoop = Creature("ManHoop", -3, "Bouche", "Body1", "Body2", "GroundCheck");
+            hoop.tag = "Hoop";
+            HoopScript hoopScript = hoop.AddComponent<HoopScript>();
+            hoopScript.groundCheck = Feet(hoop, 3);
+            hoopScript.sens = -1;
+            hoopScript.maxSpeed = 2;
+            hoopScript.whatIsGround = 1 << LevelScene.GroundLayer;
+            hoopScript.whatIsWall = 1 << LevelScene.WallLayer;
+            hoopScript.canFall = true;
+            foreach (Transform part in hoop.transform) if (part.GetComponent<Animator>() == null) part.gameObject.AddComponent<Animator>();
+
+            GameObject megamolon = Creature("Megamolon", 5, "Bouche", "Body1", "Body2", "BodyKill", "GroundCheck");
+            megamolon.tag = "Megamolon";
+            MegamolonScript mega = megamolon.AddComponent<MegamolonScript>();
+            mega.groundCheck = Feet(megamolon, 4);
+            mega.sens = -1;
+            mega.maxSpeed = 1;
+            mega.whatIsGround = 1 << LevelScene.GroundLayer;
+            mega.whatIsWall = 1 << LevelScene.WallLayer;
+            BoxCollider2D kill = megamolon.transform.GetChild(3).gameObject.AddComponent<BoxCollider2D>();
+            kill.isTrigger = true;
+            kill.gameObject.AddComponent<BodyF1Script>();
+            foreach (Transform part in megamolon.transform) if (part.GetComponent<Animator>() == null) part.gameObject.AddComponent<Animator>();
+        });
+        HoopScript hoop = GameObject.Find("ManHoop").GetComponent<HoopScript>();
+        Assert.Equal(-2f, hoop.GetComponent<Rigidbody2D>().velocity.x, 3);
+        Host.Run(2);
+        Assert.Equal(1, hoop.sens);
+        Assert.Equal(2f, hoop.GetComponent<Rigidbody2D>().velocity.x, 3);
+        Assert.Equal(1f, hoop.transform.localScale.x);
+
+        GameController game = GameObject.Find("GameController").GetComponent<GameController>();
+        MegamolonScript megamolon = GameObject.Find("Megamolon").GetComponent<MegamolonScript>();
+        for (int i = 0; i < 300 && !game.getCharaIsDead(); i++) Host.Frame();
+        Assert.True(game.getCharaIsDead());
+        Assert.True(megamolon.anim.GetBool("Mort"));
+        Host.Frame();
+        Assert.Equal(0f, megamolon.GetComponent<Rigidbody2D>().velocity.x);
+        Host.Run(1);
+        Assert.True(TryAgainScript.instance.alreadyDead);
+        Assert.Empty(Host.Errors);
+    }
+}
