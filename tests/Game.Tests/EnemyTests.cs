@@ -98,4 +98,54 @@ public class EnemyTests : Play
         Assert.True(TryAgainScript.instance.alreadyDead);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void ALauncherFiresOnItsSwitchItsMissileKillsAndACountdownStartsItsCutscene()
+    {
+        Host.RegisterResource("Prefabs/Foes/GrosMissile", Host.BuildAsset(() =>
+        {
+            GameObject missile = new GameObject("GrosMissile");
+            missile.AddComponent<Rigidbody2D>().gravityScale = 0;
+            missile.AddComponent<BoxCollider2D>().isTrigger = true;
+            missile.AddComponent<SpriteRenderer>();
+            missile.AddComponent<MissileStalagtiteScript>()._typeMissile = 1;
+            return missile;
+        }));
+        PlayLevel(1, game =>
+        {
+            GameObject decor = new GameObject("Decor");
+            new GameObject("Missiles").transform.SetParent(decor.transform);
+            GameObject launchers = new GameObject("Launchers");
+            launchers.transform.SetParent(decor.transform);
+            GameObject launcher = new GameObject("Launcher");
+            launcher.transform.SetParent(launchers.transform);
+            launcher.transform.position = new Vector3(0, 4, 0);
+            launcher.transform.rotation = Quaternion.Euler(0, 0, 180);
+            new GameObject("Muzzle").transform.SetParent(launcher.transform, false);
+            new GameObject("Glow").transform.SetParent(launcher.transform, false);
+            launcher.AddComponent<LauncherStalagtiteScript>().type = 2;
+            new GameObject("MissileSwitch").AddComponent<TriggerLaunchMissile>()._launchers = launchers;
+            GameObject alarm = new GameObject("Alarm");
+            alarm.SetActive(false);
+            Countdown countdown = new GameObject("Countdown").AddComponent<Countdown>();
+            countdown._time = 1;
+            countdown._startCS = alarm;
+            countdown._textTime = Text("Time").GetComponent<UnityEngine.UI.Text>();
+        });
+        Assert.Null(GameObject.Find("GrosMissile(Clone)"));
+        Assert.Null(GameObject.Find("Alarm"));
+        Host.Run(0.6f);
+        Assert.NotNull(GameObject.Find("Alarm"));
+
+        SwitchController.TurnSwitch("missile", true);
+        Host.Frame();
+        Transform missile = GameObject.Find("GrosMissile(Clone)").transform;
+        Assert.Equal("Missiles", missile.parent.name);
+        float y = missile.position.y;
+        Host.Run(0.5f);
+        Assert.True(missile.position.y < y - 0.5f);
+        Host.Run(1.5f);
+        Assert.True(TryAgainScript.instance.alreadyDead);
+        Assert.Empty(Host.Errors);
+    }
 }
