@@ -148,4 +148,62 @@ public class EnemyTests : Play
         Assert.True(TryAgainScript.instance.alreadyDead);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void CompanionsFollowTheirLeaderAndAnswerTheirSwitches()
+    {
+        PlayLevel(1, game =>
+        {
+            GameObject toutou = Creature("Toutou", -6);
+            toutou.AddComponent<AudioSource>();
+            toutou.AddComponent<Animator>();
+            FollowerScript follower = toutou.AddComponent<FollowerScript>();
+            follower.leader = GameObject.Find("vridniX").transform;
+            follower.speed = 100;
+            new GameObject("ToutouSpeed").AddComponent<TriggerSpeedToutou>();
+
+            GameObject end = new GameObject("EndPortal");
+            ChoosePositionFinToutou choose = end.AddComponent<ChoosePositionFinToutou>();
+            choose.tabChildren = new GameObject[4];
+            choose.tabEmplacement = new Vector3[4];
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject slot = new GameObject((i + 1).ToString());
+                slot.transform.SetParent(end.transform);
+                slot.transform.position = new Vector3(20 + 5 * i, 0, 0);
+                BoxCollider2D box = slot.AddComponent<BoxCollider2D>();
+                box.isTrigger = true;
+                slot.AddComponent<TriggerFinToutou>();
+                slot.SetActive(false);
+                choose.tabChildren[i] = slot;
+                choose.tabEmplacement[i] = slot.transform.position;
+            }
+            choose.zone = new GameObject("FinalZone");
+            choose.mayonez = new GameObject("Mayonez");
+
+            GameObject venn = Creature("Venn", 3);
+            GameObject.Find("CinematicScripts").AddComponent<MoveVennTel>();
+            new GameObject("VennCall").AddComponent<TriggerAppelVennEmpty>();
+        });
+        Transform toutou = GameObject.Find("Toutou").transform;
+        Host.Run(0.4f);
+        Assert.Equal(-6f, toutou.position.x, 3);
+        Host.Run(1);
+        Assert.InRange(toutou.position.x, -5.9f, -4);
+        SwitchController.TurnSwitch("speedToutou", true);
+        Host.Frame();
+        Assert.Equal(200f, toutou.GetComponent<FollowerScript>().speed);
+
+        LevelScene.Chara.transform.position = new Vector3(20, -0.1f, 0);
+        SwitchController.TurnSwitch("choosePortal", true);
+        Host.Run(0.5f);
+        Assert.Equal(25f, GameObject.Find("FinalZone").transform.position.x);
+
+        Transform venn = GameObject.Find("Venn").transform;
+        float y = venn.position.y;
+        SwitchController.TurnSwitch("VennEmpty", true);
+        Host.Run(0.5f);
+        Assert.InRange(venn.position.y, y + 2.7f, y + 3.1f);
+        Assert.Empty(Host.Errors);
+    }
 }
