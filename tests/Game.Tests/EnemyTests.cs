@@ -206,4 +206,51 @@ public class EnemyTests : Play
         Assert.InRange(venn.position.y, y + 2.7f, y + 3.1f);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void TheGhostReplaysThePlayersPathAndKillsWhileTreasureLightsCountDown()
+    {
+        PlayLevel(1, game =>
+        {
+            GameObject ghost = Creature("Ghost", -3, "GroundCheck", "CeilingCheck", "WallCheck");
+            ghost.GetComponent<BoxCollider2D>().isTrigger = true;
+            ghost.transform.GetChild(3).GetComponent<SpriteRenderer>().enabled = false;
+            GhostScript ghostScript = ghost.AddComponent<GhostScript>();
+            ghostScript.player = GameObject.Find("vridniX").transform;
+            ghostScript.groundCheck = ghost.transform.GetChild(0);
+            ghostScript.ceilingCheck = ghost.transform.GetChild(1);
+            ghostScript.wallCheck = ghost.transform.GetChild(2);
+            ghostScript._zoneExit = new GameObject("GhostExit");
+            ghostScript._timeWait1 = 0.5f;
+            new GameObject("GhostController").AddComponent<GhostController>()._ghost = ghost;
+
+            GameObject afterGhosts = new GameObject("AfterGhosts");
+            afterGhosts.SetActive(false);
+            CountGhostController count = new GameObject("CountGhostController").AddComponent<CountGhostController>();
+            count._nbGhosts = 1;
+            count._startCinematic = afterGhosts;
+            TreasureLightScript light = LevelScene.Zone<TreasureLightScript>("Treasure", 4);
+            light.gameObject.AddComponent<Light>();
+            new GameObject("TreasureSprite").transform.SetParent(light.transform);
+            light.transform.GetChild(0).gameObject.AddComponent<SpriteRenderer>();
+            light._countGhost = true;
+        });
+        Transform ghost = GameObject.Find("Ghost").transform;
+        Transform player = LevelScene.Chara.transform;
+        Input.Press(KeyCode.RightArrow);
+        Host.Run(0.6f);
+        Assert.Equal(-3f, ghost.position.x);
+        Host.Run(0.8f);
+        Assert.True(GameObject.Find("GhostVisual").GetComponent<SpriteRenderer>().enabled);
+        Assert.InRange(ghost.position.x, 0.5f, player.position.x - 2);
+        Assert.NotNull(GameObject.Find("AfterGhosts"));
+        Assert.Equal(0f, GameObject.Find("Treasure").GetComponent<Light>().intensity);
+
+        LevelScene.Chara.StopRun();
+        LevelScene.Chara.setIsGone(false);
+        GameController game = GameObject.Find("GameController").GetComponent<GameController>();
+        for (int i = 0; i < 100 && !game.getCharaIsDead(); i++) Host.Frame();
+        Assert.True(game.getCharaIsDead());
+        Assert.Empty(Host.Errors);
+    }
 }
