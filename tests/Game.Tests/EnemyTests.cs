@@ -253,4 +253,76 @@ public class EnemyTests : Play
         Assert.True(game.getCharaIsDead());
         Assert.Empty(Host.Errors);
     }
+
+    static GameObject SoundHolder(string name, int sounds)
+    {
+        GameObject holder = new GameObject(name);
+        SoundScriptPerso perso = holder.AddComponent<SoundScriptPerso>();
+        perso.tabSounds = new AudioSource[sounds];
+        for (int i = 0; i < sounds; i++)
+        {
+            GameObject sound = new GameObject(name + i);
+            sound.transform.SetParent(holder.transform);
+            perso.tabSounds[i] = sound.AddComponent<AudioSource>();
+        }
+        return holder;
+    }
+
+    [Fact]
+    public void AnAlphaShootsBouncingShotsThatKillAndTheCheckStartsTheCutsceneWhenNoneIsLeft()
+    {
+        Host.RegisterResource("Prefabs/Others/SoundsTrogo", Host.BuildAsset(() => SoundHolder("SoundsTrogo", 4)));
+        Host.RegisterResource("Prefabs/Foes/MissileTrog", Host.BuildAsset(() =>
+        {
+            GameObject shot = new GameObject("MissileTrog");
+            shot.AddComponent<Rigidbody2D>().gravityScale = 0;
+            shot.AddComponent<CircleCollider2D>().radius = 0.2f;
+            new GameObject("ShotVisual").transform.SetParent(shot.transform);
+            shot.transform.GetChild(0).gameObject.AddComponent<Animator>();
+            SoundHolder("ShotSounds", 4).transform.SetParent(shot.transform);
+            GameObject killer = new GameObject("Killer");
+            killer.transform.SetParent(shot.transform);
+            CircleCollider2D kill = killer.AddComponent<CircleCollider2D>();
+            kill.radius = 0.2f;
+            kill.isTrigger = true;
+            killer.AddComponent<TriggerDead>();
+            shot.AddComponent<BouncingShots>();
+            return shot;
+        }));
+        PlayLevel(1, game =>
+        {
+            new GameObject("Projectiles");
+            new GameObject("Level").tag = "Level";
+            GameObject alpha = Creature("Alpha", 4, "GroundCheck", "Body", "Eyes", "SpawnTop", "SpawnBottom");
+            alpha.tag = "Trogoglux";
+            alpha.layer = 12;
+            AlphaScript script = alpha.AddComponent<AlphaScript>();
+            script.groundCheck = Feet(alpha, 0);
+            script.whatIsGround = 1 << LevelScene.GroundLayer;
+            script.whatIsWall = 1 << LevelScene.WallLayer;
+            script.sens = -1;
+            script.speedMissile = 3;
+
+            GameObject circle = new GameObject("TrogCircle");
+            circle.transform.position = new Vector3(-20, 0, 0);
+            circle.AddComponent<CircleCollider2D>().radius = 3;
+            GameObject afterTrogs = new GameObject("AfterTrogs");
+            afterTrogs.SetActive(false);
+            CheckTrogogluxAlive check = new GameObject("CheckTrogs").AddComponent<CheckTrogogluxAlive>();
+            check._triggerCercle = circle;
+            check._whatIsTrogoglux = 1 << 12;
+            check._startCS = afterTrogs;
+        });
+        Host.Run(3);
+        Assert.NotNull(GameObject.Find("AfterTrogs"));
+        Host.Run(1.3f);
+        Transform shot = GameObject.Find("MissileTrog(Clone)").transform;
+        Assert.Equal("Projectiles", shot.parent.name);
+        float x = shot.position.x;
+        Host.Run(0.2f);
+        Assert.True(shot.position.x < x);
+        Host.Run(2);
+        Assert.True(TryAgainScript.instance.alreadyDead);
+        Assert.Empty(Host.Errors);
+    }
 }
