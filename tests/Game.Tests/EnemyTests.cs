@@ -325,4 +325,62 @@ public class EnemyTests : Play
         Assert.True(TryAgainScript.instance.alreadyDead);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void TheSpearTrialRunsNinePatternsWithItsTauntsThenItsCinematicAndTheBombUnlocksTheExit()
+    {
+        Host.RegisterResource("Prefabs/Foes/BigLanceNaqq", Host.BuildAsset(() =>
+        {
+            GameObject lance = new GameObject("BigLanceNaqq");
+            lance.AddComponent<BoxCollider2D>().isTrigger = true;
+            lance.AddComponent<BigLanceNaqq>();
+            return lance;
+        }));
+        PlayLevel(5, game =>
+        {
+            BigLanceNaqqController trial = new GameObject("Trial").AddComponent<BigLanceNaqqController>();
+            trial._patterns = new BigLanceNaqqController.Pattern[2];
+            for (int p = 0; p < 2; p++)
+            {
+                GameObject row = new GameObject("Row" + p);
+                GameObject fake = new GameObject("Fake" + p);
+                fake.transform.SetParent(row.transform);
+                fake.transform.position = new Vector3(-10, p, 0);
+                fake.AddComponent<FakeLanceNaqq>()._posShow = new Vector3(-9, p, 0);
+                trial._patterns[p] = new BigLanceNaqqController.Pattern { _myArray = new[] { fake }, _speed = 0.2f };
+            }
+            trial._canvasvridniVIII = new GameObject("Taunt").AddComponent<Canvas>();
+            Scenes.UiText(trial._canvasvridniVIII.gameObject, "TauntText", "");
+            GameObject naqq = new GameObject("vridniVIII");
+            new GameObject("Mouth").transform.SetParent(naqq.transform);
+            naqq.transform.GetChild(0).gameObject.AddComponent<Animator>();
+            trial._targetvridniVIII = new GameObject("Target");
+            trial._targetvridniVIII.transform.SetParent(naqq.transform);
+            trial._cinematic = new GameObject("AfterTrial");
+            trial._cinematic.SetActive(false);
+
+            foreach (float x in new[] { 5f, 6f }) new GameObject("Naqq" + x) { tag = "Naqq" };
+            GameObject exit = new GameObject("zone_exit");
+            new GameObject("Barrier").transform.SetParent(exit.transform);
+            exit.transform.GetChild(0).gameObject.AddComponent<SpriteRenderer>();
+            exit.AddComponent<ExitController>().exitBlocked = true;
+            new GameObject("Bomb").AddComponent<TriggerFinishBomb>();
+        });
+        Assert.Equal("Spear 1: can you dodge this?", TextOf("TauntText"));
+        Host.Run(2.7f);
+        Transform lance = GameObject.Find("BigLanceNaqq(Clone)").transform;
+        float x = lance.position.x;
+        Host.Run(0.2f);
+        Assert.True(lance.position.x > x + 1);
+        Host.Run(1);
+        Assert.Equal("Spear 2: can you dodge this?", TextOf("TauntText"));
+        Host.Run(40);
+        Assert.NotNull(GameObject.Find("AfterTrial"));
+
+        SwitchController.TurnSwitch("finishBomb", true);
+        Line();
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Naqq"));
+        Assert.False(GameObject.Find("zone_exit").GetComponent<ExitController>().exitBlocked);
+        Assert.Empty(Host.Errors);
+    }
 }
