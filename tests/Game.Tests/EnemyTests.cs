@@ -383,4 +383,58 @@ public class EnemyTests : Play
         Assert.False(GameObject.Find("zone_exit").GetComponent<ExitController>().exitBlocked);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void TheBrainMovesAndFiresItsAimedBeamOnItsSwitchesAndTheBeamKills()
+    {
+        PlayLevel(3, game =>
+        {
+            new GameObject("Cythoteks");
+            GameObject brain = new GameObject("Brain");
+            brain.transform.position = new Vector3(0, 4, 0);
+            brain.AddComponent<Rigidbody2D>().gravityScale = 0;
+            BossBrain boss = brain.AddComponent<BossBrain>();
+            boss._originTir = new GameObject("Eye");
+            boss._originTir.transform.SetParent(brain.transform, false);
+            boss.prefire = new GameObject("Prefire");
+            boss.tir = new GameObject("Beam");
+            foreach (GameObject part in new[] { boss.prefire, boss.tir })
+            {
+                part.transform.SetParent(boss._originTir.transform, false);
+                part.AddComponent<SpriteRenderer>().enabled = false;
+            }
+            BoxCollider2D beam = boss.tir.AddComponent<BoxCollider2D>();
+            beam.size = new Vector2(8, 0.02f);
+            beam.offset = new Vector2(4, 0);
+            beam.isTrigger = true;
+            beam.enabled = false;
+            boss.tir.AddComponent<DeathCharacter>();
+            boss._oeil2 = new GameObject("Eye2");
+            boss._oeil2.AddComponent<SpriteRenderer>().enabled = false;
+            boss._cibleTir = GameObject.Find("vridniX");
+            boss._sourceMove = brain;
+            new GameObject("BrainOn").AddComponent<TriggerActiveBrain>();
+            new GameObject("BrainOff").AddComponent<TriggerDeactiveBrain>();
+        });
+        BossBrain brainBoss = GameObject.Find("Brain").GetComponent<BossBrain>();
+        SwitchController.TurnSwitch("brainActive", true);
+        Host.Run(0.2f);
+        Assert.Equal(4f, Mathf.Abs(brainBoss.GetComponent<Rigidbody2D>().velocity.x));
+        Host.Run(1.4f);
+        Assert.True(brainBoss._oeil2.GetComponent<SpriteRenderer>().enabled);
+        Assert.True(brainBoss.prefire.GetComponent<SpriteRenderer>().enabled);
+
+        SwitchController.TurnSwitch("brainDeactive", true);
+        Host.Run(1.5f);
+        Assert.False(brainBoss.tir.GetComponent<Collider2D>().enabled);
+        Assert.False(brainBoss._oeil2.GetComponent<SpriteRenderer>().enabled);
+        Assert.False(GameObject.Find("GameController").GetComponent<GameController>().getCharaIsDead());
+
+        brainBoss._shootOK = true;
+        brainBoss.shootEnd();
+        GameController game = GameObject.Find("GameController").GetComponent<GameController>();
+        for (int i = 0; i < 150 && !game.getCharaIsDead(); i++) Host.Frame();
+        Assert.True(game.getCharaIsDead());
+        Assert.Empty(Host.Errors);
+    }
 }
