@@ -437,4 +437,67 @@ public class EnemyTests : Play
         Assert.True(game.getCharaIsDead());
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void TwoDashesBreakTheMachinesWeakPointAndItsSwitchMovesItToTheNextState()
+    {
+        PlayLevel(5, game =>
+        {
+            new GameObject("Rouxbots");
+            GameObject machine = new GameObject("GeantRouxbot");
+            machine.transform.position = new Vector3(6, 2, 0);
+            Rigidbody2D body = machine.AddComponent<Rigidbody2D>();
+            body.bodyType = RigidbodyType2D.Kinematic;
+            body.gravityScale = 0;
+            machine.AddComponent<PolygonCollider2D>().enabled = false;
+            MachineScript script = machine.AddComponent<MachineScript>();
+            script._statesObjects = new GameObject[4];
+            for (int i = 0; i < 4; i++)
+            {
+                script._statesObjects[i] = new GameObject("State" + i);
+                script._statesObjects[i].transform.SetParent(machine.transform, false);
+                script._statesObjects[i].SetActive(i == 0);
+            }
+            script._leftLeg = new GameObject("LeftLeg");
+            script._leftLeg.transform.SetParent(machine.transform, false);
+            script._leftLeg.AddComponent<Animator>();
+            script._pointLeveJambe1 = new GameObject("LegLift");
+            script._middleLeg = new GameObject("MiddleLeg");
+            script._middleLeg.AddComponent<BoxCollider2D>().enabled = false;
+            script._triggerMotor = new GameObject("Motor");
+            script._startCS = new GameObject("MachineCS");
+
+            Machine0Leg weak = LevelScene.Zone<Machine0Leg>("WeakPoint", 3);
+            weak.transform.SetParent(script._statesObjects[0].transform);
+            weak._leftLeg = script._leftLeg;
+            weak._fxExplosion = new GameObject("Explosion");
+            weak._fxExplosion.AddComponent<ParticleSystem>();
+            weak._startCS = new GameObject("AfterLeg");
+            weak._startCS.SetActive(false);
+            new GameObject("MachineSwitch").AddComponent<TriggerChangeStateMachine>();
+        });
+        CharacterControllerScript chara = LevelScene.Chara;
+        for (int hit = 1; hit <= 2; hit++)
+        {
+            chara.transform.position = new Vector3(0, -0.1f, 0);
+            Host.Run(1.1f);
+            chara.SetDash(true);
+            chara.transform.position = new Vector3(3, -0.1f, 0);
+            Host.Frame();
+            chara.SetDash(false);
+            Assert.Equal(hit == 1, GameObject.Find("LeftLeg") != null && GameObject.Find("LeftLeg").GetComponent<Animator>().GetBool("Hit"));
+        }
+        Assert.Null(GameObject.Find("LeftLeg"));
+        Assert.NotNull(GameObject.Find("AfterLeg"));
+
+        SwitchController.TurnSwitch("changeStateMachine", true);
+        Host.Frame();
+        MachineScript machine = GameObject.Find("GeantRouxbot").GetComponent<MachineScript>();
+        Assert.Equal(1, machine._state);
+        Assert.Null(GameObject.Find("State0"));
+        Assert.NotNull(GameObject.Find("State1"));
+        Host.Run(1.1f);
+        Assert.True(machine.GetComponent<Rigidbody2D>().velocity.y > 0);
+        Assert.Empty(Host.Errors);
+    }
 }
