@@ -500,4 +500,79 @@ public class EnemyTests : Play
         Assert.True(machine.GetComponent<Rigidbody2D>().velocity.y > 0);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void TheFinalBossSecondPhaseFiresItsPatternsAndTakesThreeHomingHitsToEnd()
+    {
+        Host.RegisterResource("Prefabs/Foes/MissilevridniX", Host.BuildAsset(() =>
+        {
+            GameObject missile = new GameObject("MissilevridniX");
+            new GameObject("Visual").transform.SetParent(missile.transform);
+            SoundHolder("MissileSounds", 1).transform.SetParent(missile.transform);
+            missile.AddComponent<MissilevridniX>();
+            return missile;
+        }));
+        Host.RegisterResource("Prefabs/Foes/MissileUltime", Host.BuildAsset(() =>
+        {
+            GameObject missile = new GameObject("MissileUltime");
+            missile.AddComponent<Rigidbody2D>().gravityScale = 0;
+            missile.AddComponent<CircleCollider2D>().isTrigger = true;
+            MissileUltime ultime = missile.AddComponent<MissileUltime>();
+            ultime.speed = 250;
+            ultime._timeChangeMax = 1;
+            ultime.vridnix = 1 << LevelScene.PlayerLayer;
+            return missile;
+        }));
+        PlayLevel(6, game =>
+        {
+            GameObject missiles = new GameObject("BossMissiles");
+            GameObject boss = new GameObject("Boss2");
+            boss.transform.position = new Vector3(3, 0, 0);
+            BossvridniX2 script = boss.AddComponent<BossvridniX2>();
+            GameObject body = new GameObject("BodyvridniX2");
+            body.transform.SetParent(boss.transform, false);
+            body.AddComponent<BoxCollider2D>().isTrigger = true;
+            script._ejector = new GameObject("Ejector");
+            script._ejector.AddComponent<AreaEffector2D>().enabled = false;
+            script._ejector.AddComponent<CircleCollider2D>().isTrigger = true;
+            script._shields = new[] { new GameObject("Shield0"), new GameObject("Shield1") };
+            foreach (GameObject shield in script._shields) shield.SetActive(false);
+            script._floor = new GameObject("Floor");
+            script._visuel = new GameObject("BossVisual");
+            script._visuel.AddComponent<Animator>();
+            script._missiles = missiles;
+            script._startCS = new GameObject("AfterBoss2");
+            script._startCS.SetActive(false);
+
+            MissilevridniXController controller = new GameObject("MissilevridniXController").AddComponent<MissilevridniXController>();
+            controller._parent = missiles;
+            controller._boss2 = boss;
+            controller._posDepartLeft = new GameObject("FromLeft");
+            controller._posDepartRight = new GameObject("FromRight");
+            controller._posDepartMiddle = new GameObject("FromMiddle");
+            controller._posDepartUltime = new GameObject("FromUltime");
+            controller._posDepartRight.transform.position = new Vector3(8, 4, 0);
+            controller._posDepartUltime.transform.position = new Vector3(10, 0, 0);
+            controller._timeWait = 0.5f;
+            MissilevridniXController.Pattern.Waves wave = new MissilevridniXController.Pattern.Waves { _speed = 0.5f, _timeWait = 0.2f, _position = new[] { new Vector3(8, -4, 0) } };
+            controller._nbPatterns = new[] { new MissilevridniXController.Pattern { _nbWaves = new[] { wave }, _repeat = 1, _timeWait = 0.2f } };
+        });
+        BossvridniX2 boss = GameObject.Find("Boss2").GetComponent<BossvridniX2>();
+        bool patterns = false, homing = false;
+        for (int i = 0; i < 400 && boss._lifepoints == 3; i++)
+        {
+            Host.Frame();
+            patterns |= GameObject.Find("MissilevridniX(Clone)") != null;
+            homing |= GameObject.Find("MissileUltime(Clone)") != null;
+        }
+        Assert.True(patterns && homing);
+        Assert.Equal(2, boss._lifepoints);
+        Assert.True(boss._shields[0].activeSelf);
+        for (int i = 0; i < 3000 && boss._lifepoints > 0; i++) Host.Frame();
+        Assert.Equal(0, boss._lifepoints);
+        Assert.True(boss._startCS.activeSelf);
+        Assert.False(boss._floor.activeSelf);
+        Assert.False(GameObject.Find("GameController").GetComponent<GameController>().getCharaIsDead());
+        Assert.Empty(Host.Errors);
+    }
 }
