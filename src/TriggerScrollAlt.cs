@@ -40,7 +40,7 @@ public class TriggerScrollAlt : MonoBehaviour {
 			{
 				if(firstNot==false)
 				{
-					Camera.main.GetComponent<SmoothCamera2D>()._alternateScroll = true;
+					Camera.main.GetComponent<SmoothCamera2D>()._alternateScroll = false;
 					Camera.main.GetComponent<SmoothCamera2D>().SetTarget();
 					firstNot = true;
 					firstOK = false;

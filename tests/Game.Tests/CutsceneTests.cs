@@ -128,6 +128,7 @@ public class CutsceneTests : Play
             cam.AddComponent<BloomOptimized>();
             cam.AddComponent<FilterController>();
             new GameObject("FilterSwitch").AddComponent<TriggerActivateFilter>();
+            new GameObject("ScrollAltSwitch").AddComponent<TriggerScrollAlt>();
             new GameObject("StopBackground").AddComponent<TriggerStopBackground>();
             new GameObject("Background").AddComponent<BackgroundMoving>();
             TriggerZoom zoom = LevelScene.Zone<TriggerZoom>("Zoom", 1.5f);
@@ -149,6 +150,12 @@ public class CutsceneTests : Play
         step.LaunchActionSwitch(0, 1, "stopBG", true);
         Host.Frame();
         Assert.False(BackgroundMoving.MoveOK);
+        step.LaunchActionSwitch(0, 1, "scrollAlt", true);
+        Host.Frame();
+        Assert.True(Camera.main.GetComponent<SmoothCamera2D>()._alternateScroll);
+        step.LaunchActionSwitch(0, 1, "scrollAlt", false);
+        Host.Frame();
+        Assert.False(Camera.main.GetComponent<SmoothCamera2D>()._alternateScroll);
 
         Host.Run(14);
         Camera cam1 = Camera.main;
