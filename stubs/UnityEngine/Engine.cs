@@ -95,7 +95,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2]; } }
-        public static bool GetMouseButton(int button) { return mouseHeld[button]; }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
         /// <summary>No gamepad is plugged in to the stand-in.</summary>
@@ -143,7 +142,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0; }
     }
 
     public class Shader : Object { }
@@ -248,10 +246,9 @@ namespace UnityEngine
     {
         public Texture2D texture;
         public Rect rect;
-        public Vector2 pivot;
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot };
+            return new Sprite { texture = texture, rect = rect };
         }
     }
 
@@ -292,7 +289,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class LineRenderer : Renderer
@@ -308,21 +304,17 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
     }
 
     public class Light : Behaviour
     {
         public float intensity = 1;
         public float spotAngle = 30;
-        public float range = 10;
-        public Color color = Color.white;
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -374,10 +366,7 @@ namespace UnityEngine
         public void Simulate(float t, bool withChildren, bool restart) { time = restart ? t : time + t; }
     }
 
-    public class AudioClip : Object
-    {
-        public float length;
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
@@ -498,7 +487,6 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 }

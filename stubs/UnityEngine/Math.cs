@@ -9,11 +9,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
-        public static Vector2 up { get { return new Vector2(0, 1); } }
-        public static Vector2 down { get { return new Vector2(0, -1); } }
-        public static Vector2 left { get { return new Vector2(-1, 0); } }
-        public static Vector2 right { get { return new Vector2(1, 0); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
         public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? new Vector2(x / m, y / m) : zero; } }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
@@ -165,9 +160,6 @@ namespace UnityEngine
         public static Color red { get { return new Color(1, 0, 0, 1); } }
         public static Color blue { get { return new Color(0, 0, 1, 1); } }
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
-        public static Color green { get { return new Color(0, 1, 0, 1); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static Color Lerp(Color x, Color y, float t)
         {
             t = Mathf.Clamp01(t);
@@ -232,14 +224,10 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int i) { return Math.Abs(i); }
         public static float Asin(float f) { return (float)Math.Asin(f); }
-        public static float Acos(float f) { return (float)Math.Acos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
@@ -253,7 +241,6 @@ namespace UnityEngine
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static int Min(int a, int b) { return Math.Min(a, b); }
-        public static float Sign(float f) { return f >= 0 ? 1 : -1; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0, length); }
         public static float MoveTowards(float current, float target, float maxDelta)
@@ -290,13 +277,11 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         /// <summary>Inside FixedUpdate, Unity returns the fixed step.</summary>
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : _deltaTime; } }
 
         internal static void Advance(float unscaled)
         {
-            unscaledDeltaTime = unscaled;
             _deltaTime = unscaled * timeScale;
             time += _deltaTime;
             realtimeSinceStartup += unscaled;

@@ -141,10 +141,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
         public ContactPoint2D[] contacts;
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit2D
@@ -153,7 +150,6 @@ namespace UnityEngine
         public Vector2 point;
         public Vector2 normal;
         public float distance;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
@@ -242,7 +238,7 @@ namespace UnityEngine
             float px = s.extents.x + o.extents.x - Math.Abs(d.x), py = s.extents.y + o.extents.y - Math.Abs(d.y);
             Vector2 normal = px < py ? new Vector2(Math.Sign(d.x), 0) : new Vector2(0, Math.Sign(d.y));
             Vector2 point = new Vector2(Math.Max(s.min.x, o.min.x) + Math.Min(s.max.x, o.max.x), Math.Max(s.min.y, o.min.y) + Math.Min(s.max.y, o.max.y)) * 0.5f;
-            return new Collision2D { collider = other, otherCollider = self, contacts = new[] { new ContactPoint2D { point = point, normal = normal } } };
+            return new Collision2D { collider = other, contacts = new[] { new ContactPoint2D { point = point, normal = normal } } };
         }
 
         /// <summary>Unity sends the message to the collider's object and to its rigidbody's object.</summary>

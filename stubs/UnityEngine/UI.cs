@@ -47,7 +47,6 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public Navigation navigation;
-        public bool interactable = true;
         public void Select() { EventSystems.EventSystem.current?.SetSelectedGameObject(gameObject); }
     }
 
@@ -70,8 +69,8 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text = "";
-        public bool isFocused { get; private set; }
-        public void ActivateInputField() { isFocused = true; }
+        /// <summary>No keyboard focus is kept: the host sets the text.</summary>
+        public void ActivateInputField() { }
     }
 
     public class Slider : Selectable
@@ -156,7 +155,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get { return Host.ScenesInBuild.IndexOf(name); } }
     }
 
     public static class SceneManager
