@@ -575,4 +575,80 @@ public class EnemyTests : Play
         Assert.False(GameObject.Find("GameController").GetComponent<GameController>().getCharaIsDead());
         Assert.Empty(Host.Errors);
     }
+
+    /// <summary>The flying hero of the final fight, as its prefab holds it.</summary>
+    static GameObject Flyer()
+    {
+        GameObject hero = Creature("BoulevridniX", -4, "Bouche", "GroundCheck", "Body1", "Body2");
+        hero.tag = "Player";
+        hero.layer = LevelScene.PlayerLayer;
+        hero.GetComponent<BoxCollider2D>().isTrigger = true;
+        foreach (Transform part in hero.transform) if (part.GetComponent<Animator>() == null) part.gameObject.AddComponent<Animator>();
+        hero.transform.GetChild(2).gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.8f);
+        CharacterSecondScript script = hero.AddComponent<CharacterSecondScript>();
+        script.controlOK = true;
+        script.whatIsGround = 1 << LevelScene.GroundLayer;
+        script.fxFly = new GameObject("FxFly");
+        script.fxFly.AddComponent<ParticleSystem>();
+        return hero;
+    }
+
+    [Fact]
+    public void TheFinalBossFirstPhaseRunsOnItsSwitchAndTakesThreeHitsFromTheFlyingHero()
+    {
+        Host.RegisterResource("Prefabs/Foes/AttackTrainee", Host.BuildAsset(() =>
+        {
+            GameObject trail = new GameObject("AttackTrainee");
+            new GameObject("TrailSprite").transform.SetParent(trail.transform);
+            trail.transform.GetChild(0).gameObject.AddComponent<SpriteRenderer>();
+            return trail;
+        }));
+        LevelScene.Register("level6_1", 6, 1, game =>
+        {
+            game.flashback = true;
+            GameObject boss = Creature("bossvridniX", 3, "GroundCheck", "Bouche", "Body");
+            SoundHolder("BossSounds", 4).transform.SetParent(boss.transform);
+            boss.transform.GetChild(4).SetSiblingIndex(3);
+            Feet(boss, 0);
+            GameObject hit = new GameObject("bossvridniXTriggerHit");
+            hit.transform.SetParent(boss.transform, false);
+            hit.transform.SetSiblingIndex(0);
+            hit.AddComponent<BoxCollider2D>().isTrigger = true;
+            BossvridniX1 script = boss.AddComponent<BossvridniX1>();
+            script.whatIsGround = 1 << LevelScene.GroundLayer;
+            script.whatIsSolDur = 1 << LevelScene.GroundLayer;
+            script.whatIsWall = 1 << LevelScene.WallLayer;
+            script._startImmobile = true;
+            script._parentTrainee = new GameObject("Trail");
+            script._startCS = new GameObject("AfterBoss1");
+            script._startCS.SetActive(false);
+            new GameObject("Boss1Switch").AddComponent<TriggerActiveBossv1>();
+        }, Flyer);
+        Host.LoadSceneNow(Scenes.First);
+        Host.Frame();
+        Host.LoadSceneNow("level6_1");
+        Host.Run(0.5f);
+        BossvridniX1 bossScript = GameObject.Find("bossvridniX").GetComponent<BossvridniX1>();
+        Transform boss = bossScript.transform;
+        Assert.Equal(3f, boss.position.x, 3);
+        SwitchController.TurnSwitch("activeBossv1", true);
+        Host.Run(0.5f);
+        Assert.True(boss.position.x > 4);
+
+        Transform hero = GameObject.Find("BoulevridniX").transform;
+        Input.SetKey(KeyCode.Space, true);
+        Host.Run(0.2f);
+        Assert.True(hero.GetComponent<CharacterSecondScript>().fly);
+        for (int hit = 1; hit <= 3; hit++)
+        {
+            hero.position = boss.position;
+            Host.Frame();
+            Assert.Equal(3 - hit, bossScript.lifepoints);
+            hero.position = new Vector3(-20, 5, 0);
+            Host.Run(2.2f);
+        }
+        Assert.NotNull(GameObject.Find("AfterBoss1"));
+        Assert.True(DataControl.control._dicoData["vridniXFinal_1"].Time > 0);
+        Assert.Empty(Host.Errors);
+    }
 }

@@ -9,10 +9,10 @@ public static class LevelScene
     public const int PlayerLayer = 8, GroundLayer = 9, WallLayer = 10;
 
     /// <summary>Registers the level's builder, so a reload (a death) builds it again.</summary>
-    public static void Register(string name, int world, int level, Action<GameController> extra = null)
+    public static void Register(string name, int world, int level, Action<GameController> extra = null, Func<GameObject> player = null)
     {
-        Host.SceneBuilders[name] = () => Build(world, level, extra);
-        if (!Host.SceneBuilders.ContainsKey("chambre")) Host.SceneBuilders["chambre"] = () => Build(0, 0, null);
+        Host.SceneBuilders[name] = () => Build(world, level, extra, player ?? Player);
+        if (!Host.SceneBuilders.ContainsKey("chambre")) Host.SceneBuilders["chambre"] = () => Build(0, 0, null, Player);
         Host.RegisterResource("Prefabs/Interactive Objects/new sortie", Host.BuildAsset(() =>
         {
             GameObject portal = new GameObject("new sortie");
@@ -31,7 +31,7 @@ public static class LevelScene
         }));
     }
 
-    static void Build(int world, int level, Action<GameController> extra)
+    static void Build(int world, int level, Action<GameController> extra, Func<GameObject> player)
     {
         new GameObject("Init").AddComponent<Init>();
         GameObject gauge = new GameObject("CanvasJauge");
@@ -62,7 +62,7 @@ public static class LevelScene
         ground.AddComponent<BoxCollider2D>().size = new Vector2(200, 1);
 
         GameObject livings = new GameObject("Livings");
-        Player().transform.SetParent(livings.transform);
+        player().transform.SetParent(livings.transform);
         extra?.Invoke(game);
         new GameObject("DataControl").AddComponent<DataControl>();
     }
