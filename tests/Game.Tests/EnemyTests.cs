@@ -651,4 +651,119 @@ public class EnemyTests : Play
         Assert.True(DataControl.control._dicoData["vridniXFinal_1"].Time > 0);
         Assert.Empty(Host.Errors);
     }
+
+    /// <summary>Herayin as her prefab holds her: the flower's strike is a child, off until a flower is picked.</summary>
+    static GameObject Herayin()
+    {
+        GameObject hero = Creature("Herayin", -10, "Bouche", "GroundCheck", "FlowerHit", "Body1", "Body2");
+        hero.tag = "Player";
+        hero.layer = LevelScene.PlayerLayer;
+        hero.GetComponent<BoxCollider2D>().isTrigger = true;
+        foreach (Transform part in hero.transform) if (part.GetComponent<Animator>() == null && part.name != "FlowerHit") part.gameObject.AddComponent<Animator>();
+        hero.transform.GetChild(3).gameObject.AddComponent<BoxCollider2D>();
+        GameObject strike = hero.transform.GetChild(2).gameObject;
+        strike.AddComponent<BoxCollider2D>().isTrigger = true;
+        strike.AddComponent<HitvridniXBoss>();
+        strike.SetActive(false);
+        CharacterSecondScript script = hero.AddComponent<CharacterSecondScript>();
+        script.whatIsGround = 1 << LevelScene.GroundLayer;
+        script.fxFly = new GameObject("FxFly");
+        script.fxFly.AddComponent<ParticleSystem>();
+        return hero;
+    }
+
+    [Fact]
+    public void TheFinalBossLastPhaseTeleportsDropsBombsAndFallsToThreeFlowerStrikes()
+    {
+        foreach (string fx in new[] { "Prefabs/FX/FXDash", "Prefabs/FX/TraineeDash" })
+            Host.RegisterResource(fx, Host.BuildAsset(() => { GameObject go = new GameObject(fx); go.AddComponent<ParticleSystem>(); return go; }));
+        Host.RegisterResource("Prefabs/Foes/BombvridniX", Host.BuildAsset(() =>
+        {
+            GameObject bomb = Creature("BombvridniX", 0, "Explosion");
+            SoundHolder("BombSounds", 1).transform.SetParent(bomb.transform);
+            bomb.transform.GetChild(2).SetSiblingIndex(1);
+            bomb.GetComponent<BoxCollider2D>().isTrigger = true;
+            GameObject blast = bomb.transform.GetChild(0).gameObject;
+            blast.AddComponent<SpriteRenderer>();
+            blast.AddComponent<CircleCollider2D>().isTrigger = true;
+            bomb.AddComponent<BombvridniX>()._explosion = blast;
+            return bomb;
+        }));
+        LevelScene.Register("level6_3", 6, 3, game =>
+        {
+            game.flashback = true;
+            Camera.main.gameObject.AddComponent<CameraShake>();
+            GameObject boss = Creature("bossvridniXEnd", 3, "Eye", "GroundCheck", "Body");
+            SoundHolder("BossSounds", 4).transform.SetParent(boss.transform);
+            boss.transform.GetChild(4).SetSiblingIndex(3);
+            Feet(boss, 1);
+            BossvridniX3 script = boss.AddComponent<BossvridniX3>();
+            script.whatIsGround = 1 << LevelScene.GroundLayer;
+            script.whatIsSolDur = 1 << LevelScene.GroundLayer;
+            script.whatIsWall = 1 << LevelScene.WallLayer;
+            script._whatIsPlayer = 1 << LevelScene.PlayerLayer;
+            script._startImmobile = true;
+            script._timeLaunchBombMax = 1;
+            script.prefabBackdash = new GameObject[5];
+            script.prefabBackdashInv = new GameObject[5];
+            for (int i = 0; i < 5; i++)
+            {
+                script.prefabBackdash[i] = Host.BuildAsset(() => new GameObject("Ghost"));
+                script.prefabBackdashInv[i] = Host.BuildAsset(() => new GameObject("GhostInv"));
+            }
+            script._parentBomb = new GameObject("Bombs");
+            script._explosion = new GameObject("BossExplosion");
+            script._explosion.AddComponent<CircleCollider2D>().enabled = false;
+            script._startCS = new GameObject("AfterBoss3");
+            script._startCS.SetActive(false);
+            GameObject[] points = new GameObject[2];
+            for (int i = 0; i < 2; i++)
+            {
+                points[i] = new GameObject("TP" + i);
+                points[i].transform.position = new Vector3(20 + 10 * i, 0, 0);
+                points[i].AddComponent<CircleCollider2D>().isTrigger = true;
+            }
+            script._nbZones = new[] { new BossvridniX3.Zones { _tpPoints = points } };
+            new GameObject("Boss3Switch").AddComponent<TriggerActiveBossv2>();
+
+            GameObject strike = GameObject.Find("Herayin").transform.GetChild(2).gameObject;
+            HitvridniXBoss hit = strike.GetComponent<HitvridniXBoss>();
+            hit._triggerHerayin1 = new GameObject("HerayinFree");
+            hit._triggerHerayin2 = new GameObject("HerayinArmed");
+            for (int f = 0; f < 3; f++)
+            {
+                PlantKillBoss flower = LevelScene.Zone<PlantKillBoss>("Flower" + f, -20 - 5 * f);
+                flower._trigger = strike;
+                flower._triggerHerayin1 = hit._triggerHerayin1;
+                flower._triggerHerayin2 = hit._triggerHerayin2;
+            }
+        }, Herayin);
+        Host.LoadSceneNow(Scenes.First);
+        Host.Frame();
+        Host.LoadSceneNow("level6_3");
+        Host.Run(0.5f);
+        BossvridniX3 bossScript = GameObject.Find("bossvridniXEnd").GetComponent<BossvridniX3>();
+        Transform boss = bossScript.transform;
+        Transform herayin = GameObject.Find("Herayin").transform;
+        SwitchController.TurnSwitch("activeBossv2", true);
+        Host.Run(4);
+        Assert.True(boss.position.x >= 19);
+
+        for (int hit = 1; hit <= 3; hit++)
+        {
+            herayin.position = GameObject.Find("Flower" + (hit - 1)).transform.position;
+            Host.Frame();
+            Assert.True(herayin.GetChild(2).gameObject.activeSelf);
+            herayin.position = boss.position;
+            Host.Frame();
+            Assert.Equal(3 - hit, bossScript == null ? 0 : bossScript._lifepoints);
+            Assert.False(herayin.GetChild(2).gameObject.activeSelf);
+            herayin.position = new Vector3(-10, -0.1f, 0);
+            Host.Run(5);
+            if (hit == 1) Assert.True(GameObject.Find("Bombs").transform.childCount > 0);
+        }
+        Assert.NotNull(GameObject.Find("AfterBoss3"));
+        Assert.Null(GameObject.Find("Bombs"));
+        Assert.Empty(Host.Errors);
+    }
 }
