@@ -280,7 +280,7 @@ public class HubTests : Play
     }
 
     [Fact]
-    public void TheSecondPauseMenuGoesHomeThroughTheLevelsHomeExit()
+    public void OnceTheGameIsFinishedTheSecondPauseMenuShowsAndGoesHome()
     {
         PauseLevel((canvas, buttons) =>
         {
@@ -295,14 +295,20 @@ public class HubTests : Play
                 buttons[i].GetComponent<Button>().onClick.AddListener(() => pause.OnClick(value));
             }
             pause._texts = new[] { Text("Resume").GetComponent<Text>(), Text("Home").GetComponent<Text>(), Text("Quit").GetComponent<Text>(), Text("Title").GetComponent<Text>() };
+            PauseController pauses = new GameObject("Pauses").AddComponent<PauseController>();
+            pauses._pause1 = new GameObject("CanvasPause1");
+            pauses._pause2 = canvas;
+            canvas.SetActive(false);
+            DataControl.control._gameFinished = true;
         });
+        Assert.Null(GameObject.Find("CanvasPause1"));
         Line(KeyCode.Escape);
         Assert.Equal("Home", TextOf("Home"));
         Line(KeyCode.DownArrow);
         Line(KeyCode.Return);
         Assert.Equal(1f, Time.timeScale);
         Host.Run(2);
-        Assert.Equal("chambre", ActiveScene);
+        Assert.Equal("chambre_final", ActiveScene);
         Assert.Empty(Host.Errors);
     }
 }
