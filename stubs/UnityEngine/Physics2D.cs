@@ -199,16 +199,18 @@ namespace UnityEngine
                 if (!body.destroyed) body.Step(dt);
 
             List<Collider2D> colliders = LiveColliders();
+            // Each collider's body and bounds are read once a step, not once a pair.
+            Rigidbody2D[] bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
+            Bounds[] bounds = colliders.Select(c => c.bounds).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if (ra == null && rb == null || ra == rb) continue;
+                    if (bodies[i] == null && bodies[j] == null || bodies[i] == bodies[j]) continue;
                     (int, int) layers = a.gameObject.layer <= b.gameObject.layer ? (a.gameObject.layer, b.gameObject.layer) : (b.gameObject.layer, a.gameObject.layer);
                     if (ignoredLayers.Contains(layers) || ignoredPairs.Contains(Key(a, b))) continue;
-                    if (Overlap(a.bounds, b.bounds)) now.Add(Key(a, b));
+                    if (Overlap(bounds[i], bounds[j])) now.Add(Key(a, b));
                 }
             foreach ((Collider2D a, Collider2D b) in now)
                 Notify(a, b, touching.Contains((a, b)) ? "Stay2D" : "Enter2D");
