@@ -675,8 +675,7 @@ public class EnemyTests : Play
     [Fact]
     public void TheFinalBossLastPhaseTeleportsDropsBombsAndFallsToThreeFlowerStrikes()
     {
-        foreach (string fx in new[] { "Prefabs/FX/FXDash", "Prefabs/FX/TraineeDash" })
-            Host.RegisterResource(fx, Host.BuildAsset(() => { GameObject go = new GameObject(fx); go.AddComponent<ParticleSystem>(); return go; }));
+        LevelScene.RegisterDashEffects();
         Host.RegisterResource("Prefabs/Foes/BombvridniX", Host.BuildAsset(() =>
         {
             GameObject bomb = Creature("BombvridniX", 0, "Explosion");

@@ -34,13 +34,7 @@ public static class LevelScene
     static void Build(int world, int level, Action<GameController> extra, Func<GameObject> player)
     {
         new GameObject("Init").AddComponent<Init>();
-        GameObject gauge = new GameObject("CanvasJauge");
-        gauge.AddComponent<Canvas>();
-        TransitionJaugeScript jauge = gauge.AddComponent<TransitionJaugeScript>();
-        jauge.myCanvas = gauge.GetComponent<Canvas>();
-        jauge.valuePlus = 0.5f;
-        jauge.lesJauge = new UnityEngine.UI.Slider[6];
-        for (int i = 0; i < 6; i++) jauge.lesJauge[i] = new GameObject("Jauge" + i).AddComponent<UnityEngine.UI.Slider>();
+        Gauge();
 
         GameObject cam = Scenes.MainCamera();
         cam.AddComponent<SmoothCamera2D>();
@@ -65,6 +59,36 @@ public static class LevelScene
         player().transform.SetParent(livings.transform);
         extra?.Invoke(game);
         new GameObject("DataControl").AddComponent<DataControl>();
+    }
+
+    /// <summary>The scene-transition gauge: six sliders on a canvas of their own.</summary>
+    public static TransitionJaugeScript Gauge()
+    {
+        GameObject canvas = new GameObject("CanvasJauge");
+        canvas.AddComponent<Canvas>();
+        TransitionJaugeScript gauge = canvas.AddComponent<TransitionJaugeScript>();
+        gauge.myCanvas = canvas.GetComponent<Canvas>();
+        gauge.valuePlus = 0.5f;
+        gauge.lesJauge = new UnityEngine.UI.Slider[6];
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject slider = new GameObject("Jauge" + i);
+            slider.transform.SetParent(canvas.transform);
+            gauge.lesJauge[i] = slider.AddComponent<UnityEngine.UI.Slider>();
+        }
+        return gauge;
+    }
+
+    /// <summary>The dash effects a dashing character loads, as their prefabs hold them.</summary>
+    public static void RegisterDashEffects()
+    {
+        foreach (string fx in new[] { "Prefabs/FX/FXDash", "Prefabs/FX/TraineeDash" })
+            Host.RegisterResource(fx, Host.BuildAsset(() =>
+            {
+                GameObject go = new GameObject(fx);
+                go.AddComponent<ParticleSystem>();
+                return go;
+            }));
     }
 
     /// <summary>The player as its prefab holds it: mouth, feet and animated sprite as children.</summary>

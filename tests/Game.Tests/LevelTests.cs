@@ -78,13 +78,7 @@ public class LevelTests : Play
     [Fact]
     public void TheCharacterAnswersTheKeys()
     {
-        foreach (string fx in new[] { "Prefabs/FX/FXDash", "Prefabs/FX/TraineeDash" })
-            Host.RegisterResource(fx, Host.BuildAsset(() =>
-            {
-                GameObject go = new GameObject(fx);
-                go.AddComponent<ParticleSystem>();
-                return go;
-            }));
+        LevelScene.RegisterDashEffects();
         PlayLevel("level1_1", game =>
         {
             GameObject.Find("vridniX").GetComponent<CharacterControllerScript>()._canDash = true;

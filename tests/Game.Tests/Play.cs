@@ -51,24 +51,6 @@ public abstract class Play : IDisposable
         return canvas;
     }
 
-    /// <summary>The scene-transition gauge: six sliders on a canvas of their own.</summary>
-    protected static TransitionJaugeScript Gauge()
-    {
-        GameObject canvas = new GameObject("CanvasJauge");
-        canvas.AddComponent<Canvas>();
-        TransitionJaugeScript gauge = canvas.AddComponent<TransitionJaugeScript>();
-        gauge.myCanvas = canvas.GetComponent<Canvas>();
-        gauge.valuePlus = 0.5f;
-        gauge.lesJauge = new UnityEngine.UI.Slider[6];
-        for (int i = 0; i < 6; i++)
-        {
-            GameObject slider = new GameObject("Jauge" + i);
-            slider.transform.SetParent(canvas.transform);
-            gauge.lesJauge[i] = slider.AddComponent<UnityEngine.UI.Slider>();
-        }
-        return gauge;
-    }
-
     /// <summary>Runs frames until the condition holds, for replies that come from another thread.</summary>
     protected static void FramesUntil(Func<bool> condition)
     {

@@ -112,7 +112,7 @@ public class ScreensTests : Play
             Text("Tuto").AddComponent<GUITuto>();
             EndController end = new GameObject("EndController").AddComponent<EndController>();
             end.texts = new[] { Text("Congrats").GetComponent<Text>(), Text("Restart").GetComponent<Text>() };
-            Gauge();
+            LevelScene.Gauge();
             MenuControllerScript main = new GameObject("MainMenu").AddComponent<MenuControllerScript>();
             main.texts = new[] { Text("Play").GetComponent<Text>() };
             main.imgPanelCtrls = new GameObject("Controls");
