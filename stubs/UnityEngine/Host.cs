@@ -127,8 +127,11 @@ namespace UnityEngine
             loading++;
             GameObject copy = CopyTree(source, null, map, pairs);
             foreach ((Component from, Component to) in pairs)
+            {
+                if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
                 foreach (FieldInfo f in SerializedFields(from.GetType()))
                     f.SetValue(to, Remap(f.GetValue(from), map));
+            }
             copy.name = source.name + "(Clone)";
             if (parent != null) copy.transform.SetParent(parent, false);
             if (position.HasValue) copy.transform.position = position.Value;

@@ -108,10 +108,11 @@ namespace UnityEngine.EventSystems
 
         internal static void Raise(GameObject target, EventTriggerType type)
         {
-            if (target == null) return;
+            if (target == null || !target.activeInHierarchy) return;
             foreach (EventTrigger trigger in target.GetComponents<EventTrigger>())
-                foreach (Entry entry in trigger.triggers.ToArray())
-                    if (entry.eventID == type) entry.callback.Invoke();
+                if (trigger.enabled)
+                    foreach (Entry entry in trigger.triggers.ToArray())
+                        if (entry.eventID == type) entry.callback.Invoke();
         }
     }
 

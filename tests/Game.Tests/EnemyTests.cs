@@ -327,6 +327,46 @@ public class EnemyTests : Play
     }
 
     [Fact]
+    public void MayonezDropsABombThatKillsOnlyWhenItExplodes()
+    {
+        Host.RegisterResource("Prefabs/Foes/BombeMayo", Host.BuildAsset(() =>
+        {
+            GameObject bomb = new GameObject("BombeMayo");
+            Rigidbody2D body = bomb.AddComponent<Rigidbody2D>();
+            body.gravityScale = 0;
+            body.mass = 1000;
+            GameObject blast = new GameObject("Explosion");
+            blast.transform.SetParent(bomb.transform);
+            blast.AddComponent<SpriteRenderer>();
+            CircleCollider2D circle = blast.AddComponent<CircleCollider2D>();
+            circle.isTrigger = true;
+            circle.enabled = false;
+            blast.AddComponent<DeathCharacter>();
+            BombeMayo script = bomb.AddComponent<BombeMayo>();
+            script._explosion = blast;
+            script._timeWaitMax = 1;
+            return bomb;
+        }));
+        PlayLevel(1, game =>
+        {
+            LevelScene.Zone<LaunchBomb>("BombDrop", 6)._start = new GameObject("BombStart");
+            GameObject.Find("BombStart").transform.position = new Vector3(0, 0.5f, 0);
+            GameObject mayonez = new GameObject("Mayonez");
+            mayonez.transform.position = new Vector3(-6, 0, 0);
+            mayonez.AddComponent<Rigidbody2D>().gravityScale = 0;
+            mayonez.AddComponent<BoxCollider2D>().isTrigger = true;
+        });
+        GameController game = GameObject.Find("GameController").GetComponent<GameController>();
+        GameObject.Find("Mayonez").transform.position = new Vector3(6, 0, 0);
+        Host.Run(0.5f);
+        Assert.False(game.getCharaIsDead());
+        Assert.NotNull(GameObject.Find("BombeMayo(Clone)"));
+        Host.Run(1);
+        Assert.True(game.getCharaIsDead());
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void TheSpearTrialRunsNinePatternsWithItsTauntsThenItsCinematicAndTheBombUnlocksTheExit()
     {
         Host.RegisterResource("Prefabs/Foes/BigLanceNaqq", Host.BuildAsset(() =>

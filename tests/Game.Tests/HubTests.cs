@@ -177,6 +177,11 @@ public class HubTests : Play
             {
                 int value = i;
                 bonus._buttons[i] = MenuButton("Bonus" + i, null, () => bonus.OnClick(value));
+                EventTrigger.Entry select = new EventTrigger.Entry { eventID = EventTriggerType.Select };
+                select.callback.AddListener(bonus.OnSelect);
+                EventTrigger.Entry deselect = new EventTrigger.Entry { eventID = EventTriggerType.Deselect };
+                deselect.callback.AddListener(() => bonus.OnDeselect(value));
+                bonus._buttons[i].AddComponent<EventTrigger>().triggers.AddRange(new[] { select, deselect });
             }
             Link(bonus._buttons[0], bonus._buttons[2]);
             Link(bonus._buttons[4], bonus._buttons[5]);
@@ -215,6 +220,8 @@ public class HubTests : Play
         Assert.False(File.Exists(Path.Combine(dataPath, "data.dat")));
         Assert.Equal("Your progress is erased.", TextOf("TextErase"));
         Assert.Equal("Bonus6", Selected.name);
+        Assert.Equal(Color.yellow, GameObject.Find("Bonus6Text").GetComponent<Text>().color);
+        Assert.Empty(Host.Errors);
         Line(KeyCode.Return);
         Line();
         Assert.Equal("splashScreen", ActiveScene);
