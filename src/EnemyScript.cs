@@ -17,18 +17,19 @@ public class EnemyScript : MonoBehaviour
     [HideInInspector] public SoundScript soundScript;
 
     /// <summary>
-    /// onlySprite mirrors the x scale alone; otherwise the enemy turns round, sens and scale
-    /// together.
+    /// Mirrors the x scale; unless onlySprite, sens then follows the new facing (1 faces right,
+    /// a positive x scale), so a caller that set sens first and one that turns round both walk
+    /// the way the sprite faces.
     /// </summary>
     public void Flip(bool onlySprite = false)
     {
-        if (!onlySprite)
-        {
-            sens *= -1;
-        }
         Vector3 theScale = transform.localScale;
         theScale.x *= -1;
         transform.localScale = theScale;
+        if (!onlySprite)
+        {
+            sens = theScale.x > 0 ? 1 : -1;
+        }
     }
 
     // Sets the walking direction and speed; the caller faces the sprite and lifts immobility.

@@ -40,6 +40,37 @@ public class EnemyTests : Play
     }
 
     [Fact]
+    public void ABabidabouwiPlacedFacingLeftWalksLeftAndTurnsRoundAtALedge()
+    {
+        PlayLevel(1, game =>
+        {
+            GameObject ledge = new GameObject("Ledge");
+            ledge.layer = 11;
+            ledge.transform.position = new Vector3(5, -1, 0);
+            ledge.AddComponent<BoxCollider2D>().size = new Vector2(6, 1);
+            GameObject monkey = Creature("Babidabouwi", 6, "GroundCheck");
+            BabidabouwiScript script = monkey.AddComponent<BabidabouwiScript>();
+            script.groundCheck = Feet(monkey, 0);
+            script.groundRadius = 0.1f;
+            script.whatIsGround = 1 << LevelScene.GroundLayer;
+            script.whatIsGroundAhead = 1 << 11;
+            script.whatIsWall = 1 << LevelScene.WallLayer;
+            script.sens = -1;
+            script.speed = 2;
+            script.depart = true;
+        });
+        Transform monkey = GameObject.Find("Babidabouwi").transform;
+        Assert.True(monkey.GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.True(monkey.localScale.x < 0);
+        Host.Run(2);
+        Assert.Equal(1, monkey.GetComponent<BabidabouwiScript>().sens);
+        Assert.True(monkey.GetComponent<Rigidbody2D>().velocity.x > 0);
+        Assert.True(monkey.localScale.x > 0);
+        Assert.InRange(monkey.position.x, 2.5f, 5);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void WamnisPatrolTurnAtWallsAndAMegamolonsBodyKills()
     {
         Host.RegisterResource("Prefabs/Others/SoundsMegamolon", Host.BuildAsset(() =>
