@@ -71,6 +71,53 @@ public class EnemyTests : Play
     }
 
     [Fact]
+    public void ACarriedCreatureDroppedInThePrisonSaysItsLine()
+    {
+        PlayLevel(1, game =>
+        {
+            // The player's carry slot is the twelfth transform under it (its Start adds the trail
+            // particles before it), just before its visual.
+            Transform player = GameObject.Find("vridniX").transform;
+            Transform visual = player.GetChild(2);
+            visual.name = "VisuelvridniX";
+            for (int i = 0; i < 7; i++) new GameObject("Part" + i).transform.SetParent(player, false);
+            GameObject carry = new GameObject("Carry");
+            carry.transform.SetParent(player, false);
+            carry.AddComponent<BoxCollider2D>().enabled = false;
+            visual.SetAsLastSibling();
+
+            GameObject creature = Creature("Stagiaire", 4, "GroundCheck", "Hat", "Eyes", "Body");
+            GameObject body = creature.transform.GetChild(3).gameObject;
+            body.AddComponent<BoxCollider2D>();
+            StagiaireScript script = creature.AddComponent<StagiaireScript>();
+            script.sens = 1;
+            script.groundCheck = creature.transform.GetChild(0);
+            script._canvasBulle = new GameObject("CanvasBulle").AddComponent<Canvas>();
+            script._canvasBulle.enabled = false;
+            GameObject bubble = new GameObject("Bulle");
+            bubble.transform.SetParent(script._canvasBulle.transform);
+            bubble.AddComponent<UnityEngine.UI.Image>();
+            Scenes.UiText(bubble, "BulleText", "");
+            Ramassage pick = creature.AddComponent<Ramassage>();
+            pick._cibleBase = new GameObject("Prisoners");
+            pick._cibleRamassage = carry;
+            pick._body = body;
+            creature.AddComponent<ActionMoveCamera>();
+            LevelScene.Zone<PrisonZone>("Prison", -4)._nbStagiaires = 2;
+        });
+        Transform player = LevelScene.Chara.transform;
+        player.position = new Vector3(4, -0.1f, 0);
+        Host.Run(0.1f);
+        Assert.Equal("Carry", GameObject.Find("Stagiaire").transform.parent.name);
+        player.position = new Vector3(-4, -0.1f, 0);
+        Host.Run(0.1f);
+        Assert.True(GameObject.Find("CanvasBulle").GetComponent<Canvas>().enabled);
+        Assert.Equal("Creature 1: let me out of here!", TextOf("BulleText"));
+        Assert.Equal("Stagiaire", GameObject.Find("CanvasBulle").transform.parent.name);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void WamnisPatrolTurnAtWallsAndAMegamolonsBodyKills()
     {
         Host.RegisterResource("Prefabs/Others/SoundsMegamolon", Host.BuildAsset(() =>
