@@ -40,16 +40,17 @@ public static class Scenes
         splash._nameScene = "language_menu";
     }
 
-    /// <summary>The language menu: English and French buttons; selecting one applies its language.</summary>
+    /// <summary>The language menu: English and French buttons, English first selected; selecting one applies its language.</summary>
     public static void LanguageMenu()
     {
         MainCamera();
-        new GameObject("EventSystem").AddComponent<EventSystem>();
+        EventSystem events = new GameObject("EventSystem").AddComponent<EventSystem>();
         GameObject canvas = new GameObject("Canvas");
         canvas.AddComponent<Canvas>();
         ChangeLanguage menu = new GameObject("ChangeLanguage").AddComponent<ChangeLanguage>();
         menu.buttonAng = LanguageButton(canvas, menu, "ButtonEnglish", "English", 0);
         menu.buttonFR = LanguageButton(canvas, menu, "ButtonFrench", "Français", 1);
+        events.firstSelectedGameObject = menu.buttonAng;
     }
 
     public static GameObject MainCamera()

@@ -139,10 +139,16 @@ namespace UnityEngine.EventSystems
             EventTrigger.Raise(selected, EventTriggerType.Select);
         }
 
-        private void OnEnable()
+        private bool _moduleActive;
+
+        private void OnEnable() { if (_current == null) _current = this; }
+
+        /// <summary>As Unity's input module when it activates: selects the current or else the first selected object, raising its Select.</summary>
+        private void Update()
         {
-            if (_current == null) _current = this;
-            if (_selected == null) _selected = firstSelectedGameObject;
+            if (_moduleActive) return;
+            _moduleActive = true;
+            SetSelectedGameObject(_selected != null ? _selected : firstSelectedGameObject);
         }
 
         private void OnDisable() { if (_current == this) _current = null; }

@@ -4,14 +4,30 @@ using Xunit;
 
 public class LanguageMenuTests : Play
 {
-    static void ChooseFrenchFromTheStart()
+    static void ToTheLanguageMenu()
     {
         Host.LoadSceneNow(Scenes.First);
         Line();
         Line(KeyCode.Return);
         Line();
+    }
+
+    static void ChooseFrenchFromTheStart()
+    {
+        ToTheLanguageMenu();
         Line(KeyCode.RightArrow);
         Line(KeyCode.Space);
+    }
+
+    [Fact]
+    public void EnglishIsSelectedFirstSoValidatingAtOnceStartsInEnglish()
+    {
+        ToTheLanguageMenu();
+        Line(KeyCode.Space);
+        Assert.Equal("chambre_beginning", ActiveScene);
+        Assert.Equal("en", LanguageManager.Instance.LoadedLanguage);
+        Assert.Equal("en", DataControl.control.languageCode);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
