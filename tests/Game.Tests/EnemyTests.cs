@@ -427,8 +427,9 @@ public class EnemyTests : Play
         }));
         PlayLevel(1, game =>
         {
-            LevelScene.Zone<LaunchBomb>("BombDrop", 6)._start = new GameObject("BombStart");
-            GameObject.Find("BombStart").transform.position = new Vector3(0, 0.5f, 0);
+            GameObject start = new GameObject("BombStart");
+            start.transform.position = new Vector3(0, 0.5f, 0);
+            LevelScene.Zone<LaunchBomb>("BombDrop", 6)._start = start;
             GameObject mayonez = new GameObject("Mayonez");
             mayonez.transform.position = new Vector3(-6, 0, 0);
             mayonez.AddComponent<Rigidbody2D>().gravityScale = 0;
