@@ -13,6 +13,7 @@ public class ActivateText : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		textScript = text.GetComponent<FadeTextScript>();
 		
 	}
 	
