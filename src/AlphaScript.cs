@@ -526,7 +526,8 @@ public class AlphaScript : EnemyScript
                     Destroy(_parent);
                 }
                 foreach(Transform t in Bibliotheque.bibliotheque["projectiles"].transform.GetComponentsInChildren<Transform>()){
-                    Destroy(t.gameObject);
+                    if(t != Bibliotheque.bibliotheque["projectiles"].transform)
+                        Destroy(t.gameObject);
                 }
                 foreach(GameObject g in GameObject.FindGameObjectsWithTag("Plant")){
                     Destroy(g);
