@@ -185,7 +185,7 @@ public class BabidabouwiScript : EnemyScript {
 			hitVridniX1 =  Physics2D.Raycast (new Vector2 (this.transform.position.x + this.GetComponent < Collider2D > ().bounds.size.x / 2.5f * this.sens
 			                                               , this.transform.position.y + this.GetComponent < Collider2D > ().bounds.size.y / 2.4f), 
 			                                   new Vector2 (sens / 2f * lengthRayVridniX, 0f), lengthRayVridniX, whatIsVridniX);
-			hitVridniX1 =  Physics2D.Raycast (new Vector2 (this.transform.position.x - this.GetComponent < Collider2D > ().bounds.size.x / 2.5f * this.sens
+			if (!hitVridniX1) hitVridniX1 =  Physics2D.Raycast (new Vector2 (this.transform.position.x - this.GetComponent < Collider2D > ().bounds.size.x / 2.5f * this.sens
 			                                               , this.transform.position.y + this.GetComponent < Collider2D > ().bounds.size.y / 2.4f), 
 			                                  new Vector2 (-sens / 2f * lengthRayVridniX, 0f), -lengthRayVridniX, whatIsVridniX);
 			
@@ -351,7 +351,7 @@ public class BabidabouwiScript : EnemyScript {
 		}
 		this.sens = leSens;
 		this.maxSpeed = speed;
-		this.StartRun(this.sens, this.maxSpeed);
+		this.StartRun(1, this.maxSpeed);
 	}
 
 	/// <summary>
