@@ -107,6 +107,7 @@ public class BarreCSScript : MonoBehaviour {
 	{
 		instance.goAppear = true;
 		instance.endAppear = false;
+		instance.goDisappear = false;
 
 		instance.myCanvas.gameObject.SetActive(true);
 	}
@@ -120,6 +121,7 @@ public class BarreCSScript : MonoBehaviour {
 		}
 
 		instance.endDisappear = false;
+		instance.goAppear = false;
 
 		instance.goDisappear = true;
 	}
@@ -134,6 +136,7 @@ public class BarreCSScript : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		instance.myCanvas.gameObject.SetActive(true);
 
+		instance.endDisappear = false;
 		instance.goDisappear = true;
 	}
 
