@@ -14,24 +14,24 @@ public class BigLanceNaqq : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-	    // Each test matches an exact axis angle or a diagonal within one degree; 45, 135, 225 and
+	    // Each test matches an axis angle or a diagonal within one degree; 45, 135, 225 and
 	    // 315 pass two tests, giving both an X and a Y offset.
-	    if (this.transform.rotation.eulerAngles.z == 90f || (this.transform.rotation.eulerAngles.z<136f && this.transform.rotation.eulerAngles.z>134f) || this.transform.rotation.eulerAngles.z < 46f && this.transform.rotation.eulerAngles.z > 44f)
+	    if (Mathf.Abs(Mathf.DeltaAngle(this.transform.rotation.eulerAngles.z, 90f)) < 1f || (this.transform.rotation.eulerAngles.z<136f && this.transform.rotation.eulerAngles.z>134f) || this.transform.rotation.eulerAngles.z < 46f && this.transform.rotation.eulerAngles.z > 44f)
         {
             _sensY = 50;
             _dir = new Vector3(this.transform.position.x, this.transform.position.y + 50, this.transform.position.z);
         }
-        if (this.transform.rotation.eulerAngles.z ==180f || (this.transform.rotation.eulerAngles.z < 136f && this.transform.rotation.eulerAngles.z > 134f || this.transform.rotation.eulerAngles.z < 226f && this.transform.rotation.eulerAngles.z > 224f))
+        if (Mathf.Abs(Mathf.DeltaAngle(this.transform.rotation.eulerAngles.z, 180f)) < 1f || (this.transform.rotation.eulerAngles.z < 136f && this.transform.rotation.eulerAngles.z > 134f || this.transform.rotation.eulerAngles.z < 226f && this.transform.rotation.eulerAngles.z > 224f))
         {
             _sensX = -50;
             _dir = new Vector3(this.transform.position.x -50, this.transform.position.y, this.transform.position.z);
         }
-        if (this.transform.rotation.eulerAngles.z == 270f || (this.transform.rotation.eulerAngles.z < 226f && this.transform.rotation.eulerAngles.z > 224f || this.transform.rotation.eulerAngles.z < 316f && this.transform.rotation.eulerAngles.z > 314f))
+        if (Mathf.Abs(Mathf.DeltaAngle(this.transform.rotation.eulerAngles.z, 270f)) < 1f || (this.transform.rotation.eulerAngles.z < 226f && this.transform.rotation.eulerAngles.z > 224f || this.transform.rotation.eulerAngles.z < 316f && this.transform.rotation.eulerAngles.z > 314f))
         {
             _dir = new Vector3(this.transform.position.x, this.transform.position.y - 50, this.transform.position.z);
             _sensY = -50;
         }
-        if (this.transform.rotation.eulerAngles.z == 0 || (this.transform.rotation.eulerAngles.z < 316f && this.transform.rotation.eulerAngles.z > 314f || this.transform.rotation.eulerAngles.z < 46f && this.transform.rotation.eulerAngles.z > 44f))
+        if (Mathf.Abs(Mathf.DeltaAngle(this.transform.rotation.eulerAngles.z, 0f)) < 1f || (this.transform.rotation.eulerAngles.z < 316f && this.transform.rotation.eulerAngles.z > 314f || this.transform.rotation.eulerAngles.z < 46f && this.transform.rotation.eulerAngles.z > 44f))
         {
             _sensX = 50;
         }
