@@ -190,6 +190,11 @@ public class BossBrain : MonoBehaviour
             yield return new WaitForSeconds(1.5f);
         }
 
+        if (!_shootOK)
+        {
+            yield break;
+        }
+
         SoundScript.instance.PlaySound("aspirationBeam", -1, 0, false);
     _oeil2.GetComponent<SpriteRenderer>().enabled = true;
 
@@ -309,6 +314,13 @@ public class BossBrain : MonoBehaviour
     /// </summary>
     private void StopShoot()
     {
+        StopAllCoroutines();
+        _cooldownPrefire = false;
+        _cooldownScale = false;
+        _newScaleX = 1;
+        _newScaleX2 = 0;
+        prefire.GetComponent<SpriteRenderer>().enabled = false;
+        SoundScript.instance.StopSound("aspirationBeam", 0);
         tir.GetComponent<Collider2D>().enabled = false;
         tir.transform.localScale = new Vector3(0, _tailleShot2, 1);
         prefire.transform.localScale = new Vector3(0, _tailleShot, 1);

@@ -229,7 +229,7 @@ namespace UnityEngine
                     else
                     {
                         if (c.awoken && c is Behaviour b && b.enabled) Send(c, "OnDisable");
-                        foreach (Coroutine co in coroutines) if (co.owner == c) co.done = true;
+                        StopCoroutines(c);
                     }
                 }
             }
@@ -415,7 +415,7 @@ namespace UnityEngine
                 Send(c, "OnDestroy");
             }
             c.destroyed = true;
-            foreach (Coroutine co in coroutines) if (co.owner == c) co.done = true;
+            StopCoroutines(c);
         }
 
         // ---------------------------------------------------------------- scenes
@@ -468,6 +468,11 @@ namespace UnityEngine
             Advance(co);
             if (!co.done) coroutines.Add(co);
             return co;
+        }
+
+        internal static void StopCoroutines(Component owner)
+        {
+            foreach (Coroutine co in coroutines) if (co.owner == owner) co.done = true;
         }
 
         private static void Advance(Coroutine co)
