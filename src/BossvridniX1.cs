@@ -206,7 +206,7 @@ public class BossvridniX1 : MonoBehaviour
             }
             // While stunned on the ground after the 0.1 s delay in GoVulnerable, the body is held
             // fully still so the knockback from Hit does not slide it.
-            if (immobile && _vulnerable && grounded)
+            if (immobile && _vulnerable && grounded && GetComponent<Rigidbody2D>() != null)
             {
                 GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 0f);
             }
