@@ -67,6 +67,7 @@ public class BossvridniX2 : MonoBehaviour
 
         // Runs on every hit, including the final one, so the ejector pushes the player even when
         // the arena is cleared; only CooldownHit turns it off again.
+        _ejector.GetComponent<CircleCollider2D>().enabled = true;
         _ejector.GetComponent<AreaEffector2D>().enabled = true;
     }
 
