@@ -40,7 +40,7 @@ public class CatapulteScript : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D other){		
-		if (other.tag == "Player" || other.tag == "Doppelganger" || other.tag == "Rampant" || other.transform.parent.tag == "Hoop" || other.transform.parent.tag == "Megamolon" || other.name == "Alpha" || other.name == "Alpha(Clone)" || other.transform.parent.tag == "Stagiaire") {			
+		if (other.tag == "Player" || other.tag == "Doppelganger" || other.tag == "Rampant" || other.name == "Alpha" || other.name == "Alpha(Clone)" || other.transform.parent != null && (other.transform.parent.tag == "Hoop" || other.transform.parent.tag == "Megamolon" || other.transform.parent.tag == "Stagiaire")) {			
 			shoot = true;
 			anim.SetBool ("shoot", shoot);
 			if (GetComponent<Renderer> ().isVisible) {
@@ -107,7 +107,7 @@ public class CatapulteScript : MonoBehaviour {
 
 			}
 
-			if (other.transform.parent.tag == "Hoop") {				
+			if (other.transform.parent != null && other.transform.parent.tag == "Hoop") {				
 				other.transform.parent.GetComponent<HoopScript> ();
 				if (!other.transform.parent.GetComponent<HoopScript> ().justCatapulted) {
 					if (state == 2 || state == 4) {	
@@ -120,7 +120,7 @@ public class CatapulteScript : MonoBehaviour {
 					StartCoroutine (FoeCatapulted (other));
 				}
 			}
-			if (other.transform.parent.tag == "Megamolon" && !other.transform.parent.GetComponent<MegamolonScript> ().justCatapulted) {
+			if (other.transform.parent != null && other.transform.parent.tag == "Megamolon" && !other.transform.parent.GetComponent<MegamolonScript> ().justCatapulted) {
 				if (state == 2 || state == 4) {				
 					other.transform.parent.GetComponent<MegamolonScript> ().Flip (false);
 				}
@@ -152,7 +152,7 @@ public class CatapulteScript : MonoBehaviour {
 				}
 			}
 
-			if (other.transform.parent.tag == "Stagiaire") {				
+			if (other.transform.parent != null && other.transform.parent.tag == "Stagiaire") {				
 				other.transform.parent.GetComponent<StagiaireScript> ();
 				if (!other.transform.parent.GetComponent<StagiaireScript> ().justCatapulted) {
 					if (state == 2 || state == 4) {	
@@ -205,15 +205,15 @@ public class CatapulteScript : MonoBehaviour {
 	/// </summary>
 	IEnumerator FoeCatapulted(Collider2D other){
 		yield return new WaitForSeconds (0.05f);
-		if (other.transform.parent.tag == "Hoop") {
+		if (other.transform.parent != null && other.transform.parent.tag == "Hoop") {
 			other.transform.parent.GetComponent<HoopScript> ().catapulted = true;
 			other.transform.parent.GetComponent<HoopScript> ().justCatapulted = false;
 		}
-		if (other.transform.parent.tag == "Megamolon") {
+		if (other.transform.parent != null && other.transform.parent.tag == "Megamolon") {
 			other.transform.parent.GetComponent<MegamolonScript> ().catapulted = true;
 			other.transform.parent.GetComponent<MegamolonScript> ().justCatapulted = false;
 		}
-		if (other.transform.parent.tag == "Stagiaire") {
+		if (other.transform.parent != null && other.transform.parent.tag == "Stagiaire") {
 			other.transform.parent.GetComponent<StagiaireScript> ().catapulted = true;
 			other.transform.parent.GetComponent<StagiaireScript> ().justCatapulted = false;
 		}
