@@ -28,9 +28,11 @@ public class ChangeScene : MonoBehaviour {
             DataControl.control._dicoData[SceneManager.GetActiveScene().name].Time += (float) System.Math.Round(gc._timeFinish, 2);
         }
 
-        // World totals are summed from all saved levels of that world, so calling this twice at a
-        // world's end adds them twice.
+        // World totals are recomputed from all saved levels of that world each time a world's end
+        // is reached.
         if(gc!= null &&gc._endWorld && DataControl.control._dicoWorldData.ContainsKey("World" + gc.numMonde.ToString())){
+            DataControl.control._dicoWorldData["World" + gc.numMonde.ToString()].Time = 0;
+            DataControl.control._dicoWorldData["World" + gc.numMonde.ToString()].Deaths = 0;
             foreach(KeyValuePair<string,DataControl.LevelData> data in DataControl.control._dicoData) 
             {
                 if(data.Value.numWorld == gc.numMonde){
