@@ -985,11 +985,11 @@ public class CharacterControllerScript : MonoBehaviour
 
             if (!backdash)
             {
-                GetComponent<Rigidbody2D>().AddForce(new Vector2(wallJumpForce, jumpForce));
+                GetComponent<Rigidbody2D>().AddForce(new Vector2(-wallJumpForce * speedDirection, jumpForce));
             }
             else
             {
-                GetComponent<Rigidbody2D>().AddForce(new Vector2(wallJumpForce, jumpForce + 100));
+                GetComponent<Rigidbody2D>().AddForce(new Vector2(-wallJumpForce * speedDirection, jumpForce + 100));
             }
 
             anim.SetBool("WallJump", true);
