@@ -6,6 +6,7 @@ public class CrushDetect : MonoBehaviour
     public LayerMask movingLayers;                                  // Layers des arbres
     public LayerMask caisseLayers;
     int sens=0;
+    bool killedByMovings = false;
     public float sensitivityMovings = 1f;
     public float sensitivityCaisse = 0.2f;
     public float pushX = 2000f;                                     // Poussée en X
@@ -15,8 +16,11 @@ public class CrushDetect : MonoBehaviour
     {
         // Overlapping a moving layer kills immediately unless the game has ended or the parent is
         // invincible.
-        if (Physics2D.OverlapCircle(transform.position, sensitivityMovings, movingLayers) && !GameController.end && !transform.parent.GetComponent<CharacterControllerScript>().GetInvincible())
+        bool overMovings = Physics2D.OverlapCircle(transform.position, sensitivityMovings, movingLayers);
+        if (!overMovings) killedByMovings = false;
+        if (overMovings && !killedByMovings && !GameController.end && !transform.parent.GetComponent<CharacterControllerScript>().GetInvincible())
         {
+            killedByMovings = true;
             transform.parent.GetComponent<CharacterControllerScript>().GetGameControllerScript().setCharaIsDead(true);
             transform.parent.GetComponent<CharacterControllerScript>().GetSoundScript().PlaySound("end_failure", 0.25f, 0, false, 0);
         }
