@@ -29,9 +29,8 @@ public class DeathCharacter : MonoBehaviour {
 			gameControllerScript.setCharaIsDead(true);
 			SoundScript.instance.PlaySound("end_failure",0.25f,0,false,0);
 		}
-		// && binds tighter than ||, so "ancetre" and "Herayin" kill even during rotation and
-		// repeatedly; only "BodyHerayin" is guarded by rotationNow and _already.
-		if(other.name == "ancetre" || other.name == "Herayin" || other.name == "BodyHerayin" && !GameController.rotationNow && !_already){
+		// "ancetre", "Herayin" and "BodyHerayin" are all guarded by rotationNow and _already.
+		if((other.name == "ancetre" || other.name == "Herayin" || other.name == "BodyHerayin") && !GameController.rotationNow && !_already){
 			_already = true;
 			if(gameControllerScript != null){
 				gameControllerScript.setCharaIsDead(true);
