@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic; //Nécessaire pour les listes
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using SmartLocalization;
 
@@ -79,10 +80,10 @@ public class DialogManager : MonoBehaviour
         // Exactly eight fields means an eighth column exists, and its presence alone disables the
         // voice sound, whatever its value.
         if(line.Length != 8){
-			tab.Add(new Dialog(line[0],line[1],int.Parse(line[2]),int.Parse(line[3]),int.Parse(line[4]),float.Parse(line[5]), int.Parse(line[6]), _isClosed));
+			tab.Add(new Dialog(line[0],line[1],int.Parse(line[2]),int.Parse(line[3]),int.Parse(line[4]),float.Parse(line[5], CultureInfo.InvariantCulture), int.Parse(line[6]), _isClosed));
 		}
 		else
-			tab.Add(new Dialog(line[0],line[1],int.Parse(line[2]),int.Parse(line[3]),int.Parse(line[4]),float.Parse(line[5]), int.Parse(line[6]), _isClosed, false));
+			tab.Add(new Dialog(line[0],line[1],int.Parse(line[2]),int.Parse(line[3]),int.Parse(line[4]),float.Parse(line[5], CultureInfo.InvariantCulture), int.Parse(line[6]), _isClosed, false));
 
 		// Every speaker needs a scene object named exactly as the speaker and a canvas named
 		// "CanvasDialogue" plus the speaker, or Find returns null and this throws.
@@ -98,10 +99,10 @@ public class DialogManager : MonoBehaviour
     private void ModifyDialog(string[] line, int place, List<Dialog> tab){
         _isClosed = Regex.Matches(line[0], @"[a-zA-Z0-9]").Count == 0 || Regex.Matches(line[0], @"\*").Count != 0;
         if(line.Length != 8){
-			tab[place] = new Dialog(line[0],line[1],int.Parse(line[2]),int.Parse(line[3]),int.Parse(line[4]),float.Parse(line[5]), int.Parse(line[6]), _isClosed);
+			tab[place] = new Dialog(line[0],line[1],int.Parse(line[2]),int.Parse(line[3]),int.Parse(line[4]),float.Parse(line[5], CultureInfo.InvariantCulture), int.Parse(line[6]), _isClosed);
 		}
 		else
-			tab[place] = new Dialog(line[0],line[1],int.Parse(line[2]),int.Parse(line[3]),int.Parse(line[4]),float.Parse(line[5]), int.Parse(line[6]), _isClosed, false);
+			tab[place] = new Dialog(line[0],line[1],int.Parse(line[2]),int.Parse(line[3]),int.Parse(line[4]),float.Parse(line[5], CultureInfo.InvariantCulture), int.Parse(line[6]), _isClosed, false);
     }
 
 	void Update () {
