@@ -213,9 +213,9 @@ public class GammaScript : MonoBehaviour
 
                         SpawnDoppelganger();
                     }
-                    else if(_maxDoppel)
+                    else
                     {
-                        // When the limit blocked the spawn, the cycle still restarts via
+                        // When a limit blocked the spawn, the cycle still restarts via
                         // EndSpawning, without a clone.
                         StartCoroutine(EndSpawning(true, false));
                     }
