@@ -40,11 +40,11 @@ public class GhostInput : MonoBehaviour
         {
             _timeCompteur2 += Time.fixedDeltaTime;
 
-            // Replay fires only on exact float equality. Both timers add the same fixedDeltaTime
-            // step, so a stamp matches only if recording and replay begin in the same way.
+            // Replay fires once the replay timer reaches a stamp, so earlier stamps are not skipped.
+            // Both timers add the same fixedDeltaTime step, so replay keeps the recorded timing.
             // Recording in Update can also store several inputs under one stamp, and the while
             // loop plays them all in that step.
-            while (_timeStamps.Count > _compteur && _timeCompteur2 == _timeStamps[_compteur])
+            while (_timeStamps.Count > _compteur && _timeStamps[_compteur] <= _timeCompteur2)
             {
                 GoAction(_actions[_compteur]);
                 _compteur++;
