@@ -96,12 +96,13 @@ public class KillHerayin : MonoBehaviour
         }
 
 
-        // This branch has no latch, so it can set the death and play the sound on every physics
-        // step of overlap.
+        // Like Enter, this branch disables the player trigger so the death is not repeated on
+        // every physics step of overlap.
         if (other.name == "TriggerHerayin" && transform.parent.name == "bossvridniXEnd")
         {
             if (transform.parent.GetComponent<BossvridniX3>() != null && !transform.parent.GetComponent<BossvridniX3>()._vulnerable)
             {
+                _trigger.SetActive(false);
                 gameControllerScript.setCharaIsDead(true);
                 SoundScript.instance.PlaySound("end_failure", 0.25f);
             }
