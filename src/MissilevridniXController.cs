@@ -99,7 +99,7 @@ public class MissilevridniXController : MonoBehaviour
             {
                 // One pattern at a time: _cooldownShoot stays set until the pattern ends and
                 // _timeWait has passed.
-                StartCoroutine(LaunchMissile(Random.Range(0, _nbPatterns.Length)));
+                _co = StartCoroutine(LaunchMissile(Random.Range(0, _nbPatterns.Length)));
                 _cooldownShoot = true;
             }
 
@@ -255,6 +255,12 @@ public class MissilevridniXController : MonoBehaviour
         foreach (Transform t in _parent.GetComponentInChildren<Transform>())
         {
             Destroy(t.gameObject);
+        }
+
+        if (_co != null)
+        {
+            StopCoroutine(_co);
+            _co = null;
         }
 
         _over = false;
