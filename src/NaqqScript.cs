@@ -119,6 +119,7 @@ public class NaqqScript : MonoBehaviour
     public bool _fuite;
     public bool _isLance;
     private Vector2 _cibleLancer;
+    private Coroutine launchJumpRoutine;
 
     public bool _wontmove;
 
@@ -520,9 +521,11 @@ public class NaqqScript : MonoBehaviour
             }
             if (isAttach)
             {
-                // Every step spent attached starts another delayed ceiling jump. The first one to
-                // finish ends the attachment.
-                StartCoroutine(LaunchJump());
+                // One delayed ceiling jump is started per attachment, and it ends the attachment.
+                if (launchJumpRoutine == null)
+                {
+                    launchJumpRoutine = StartCoroutine(LaunchJump());
+                }
             }
 
             if(cible != null)
@@ -636,8 +639,9 @@ public class NaqqScript : MonoBehaviour
         soundScript.PlaySound(1, -1f);
 
 
-        // The facing test uses sens, not the current speedDirection.
-        if ((cible.x - transform.position.x > 0f && sens == -1) || (cible.x - transform.position.x < 0f && sens == 1))
+        // cible is the offset from this body to the target; the facing test uses the current
+        // speedDirection.
+        if ((cible.x > 0f && speedDirection == -1) || (cible.x < 0f && speedDirection == 1))
         {
             Flip();
         }
@@ -931,6 +935,11 @@ public class NaqqScript : MonoBehaviour
         GetComponent<Rigidbody2D>().gravityScale = 1f;
         stopSound("ceiling hang");
 
+        if (launchJumpRoutine != null)
+        {
+            StopCoroutine(launchJumpRoutine);
+            launchJumpRoutine = null;
+        }
         isAttach = false;
 
     }
