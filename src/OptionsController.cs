@@ -114,7 +114,7 @@ public class OptionsController : MonoBehaviour
 
                 // Left and right change only a selected slider, one step per press; the slider
                 // works on a 0 to 10 scale.
-                if (EventSystem.current.currentSelectedGameObject.GetComponent<Slider>() != null)
+                if (EventSystem.current.currentSelectedGameObject != null && EventSystem.current.currentSelectedGameObject.GetComponent<Slider>() != null)
 				{
 					EventSystem.current.currentSelectedGameObject.GetComponent<Slider>().value += _newValue;
 					if(EventSystem.current.currentSelectedGameObject.name == "SliderFX")
