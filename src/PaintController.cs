@@ -42,7 +42,7 @@ public class PaintController : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.isTrigger && other.tag == "Player" && _colorOK)
+        if (other.isTrigger && other.tag == "Player" && i < lignes.Count)
         {
             ((GameObject)lignes[i]).GetComponent<Painting>().SetPeintureOK(false);
             i++;
