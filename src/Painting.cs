@@ -83,8 +83,8 @@ public class Painting : MonoBehaviour
             StartCoroutine(SetLine(0f));
         }
         // k advances every frame but positions are recorded every other frame, so k can catch up
-        // with the recorded count and index past the list.
-        if (start && peintureOK)
+        // with the recorded count; drawing then waits until a recorded position is available.
+        if (start && peintureOK && k < playerPositions.Count)
         {
             lineRenderer.positionCount = lengthOfLineRenderer + i;
             Vector3 res = (Vector3)playerPositions[k];
