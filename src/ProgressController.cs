@@ -109,6 +109,9 @@ public class ProgressController : MonoBehaviour
                     StartCoroutine(LeaveProgress());
             }
 
+            if (EventSystem.current.currentSelectedGameObject == null || EventSystem.current.currentSelectedGameObject.GetComponent<Button>() == null)
+                return;
+
             if (InputManager.instance.UpKey)
             {
 
