@@ -327,15 +327,15 @@ public class RotationController : MonoBehaviour
                             else
                             {
                                 child.transform.RotateAround(new Vector3(0.0f, 0.0f, 0.0f), Vector3.forward, -(angInter1 - angInter2));
-                                if (gameControllerScript.numMonde == 1)
-                                {
-                                    child.GetComponent<HoopScript>().setImmobile(true);
-                                }
+                            }
+                            if (gameControllerScript.numMonde == 1)
+                            {
+                                child.GetComponent<HoopScript>().setImmobile(true);
+                            }
 
-                                if(gameControllerScript.numMonde == 5)
-                                {
-                                    child.GetComponent<RouxbotScript>().setImmobile(true);
-                                }
+                            if(gameControllerScript.numMonde == 5)
+                            {
+                                child.GetComponent<RouxbotScript>().setImmobile(true);
                             }
                         }
                     }
@@ -591,10 +591,8 @@ public class RotationController : MonoBehaviour
             }
         }
 
-        // Always measured on level, even in flashback where _fakeRotation is the one being turned.
-        // In that mode the step computed from angInter1 and angInter2 does not follow the fake
-        // rotation.
-        angInter2 = Quaternion.Angle(level.transform.rotation, nextRotation);
+        // Measured on the same object as angInter1: level, or _fakeRotation in flashback.
+        angInter2 = Quaternion.Angle(gameControllerScript.flashback ? _fakeRotation.transform.rotation : level.transform.rotation, nextRotation);
 
         if ((!gameControllerScript.flashback && !charaScript.getIsEnded()) || (gameControllerScript.flashback && !secondScript.getIsEnded()))
         {
@@ -824,7 +822,7 @@ public class RotationController : MonoBehaviour
             }
         }
 
-		if(gameControllerScript.numMonde == 2)
+		if(gameControllerScript.numMonde == 2 && movings != null)
 		{
 			// movings is assigned only when the "movings" entry is not null. The fourth transform
 			// of each child's hierarchy, index 3, holds the MovingPlatform.
