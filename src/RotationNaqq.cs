@@ -40,7 +40,7 @@ public class RotationNaqq : MonoBehaviour
             GameObject clone = Instantiate(prefabExplode, new Vector3( transform.position.x,transform.position.y, 0), transform.rotation);
             // Parented to the grandparent so the effect stays in the level hierarchy rather than
             // under this object.
-            clone.transform.parent = transform.parent.parent;
+            clone.transform.parent = transform.parent != null ? transform.parent.parent : null;
 
             StartCoroutine(DestroyFX(clone, 2));
 
