@@ -128,6 +128,9 @@ public class ScoreScript : MonoBehaviour {
 	{
 		if(activeScore && !charaScript.getIsEnded())
 		{
+			timeElapsed += Time.fixedDeltaTime;
+			timeCooldownMulti += Time.fixedDeltaTime;
+
 			minutes = Mathf.FloorToInt(timeElapsed / 60);
 			// E.g. 125.7 s gives minutes 2, seconds 5, shown as "002:05".
 			seconds = Mathf.FloorToInt(timeElapsed - minutes * 60);
