@@ -78,7 +78,7 @@ public class SpawnerEnemy : MonoBehaviour {
 		yield return new WaitForSeconds (timerSpawn);
 
 		//Infiny loop
-		if (!delay && !GameController.end && _parentClones.transform.childCount < 30)
+		if (!delay && !GameController.end)
 			StartCoroutine (SpawnEnemy(false, false));
 	}
 
