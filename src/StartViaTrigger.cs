@@ -42,7 +42,7 @@ public class StartViaTrigger : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Catches a flashback player who entered while backdashing and stops backdashing while still
+    /// Catches a non-flashback player who entered while backdashing and stops backdashing while still
     /// inside.
     /// </summary>
     private void OnTriggerStay2D(Collider2D other)
@@ -56,7 +56,7 @@ public class StartViaTrigger : MonoBehaviour {
             {
                 if (dejaFait == false || _redo == true)
                 {
-                    if (_flashback == true && other.tag == "Player" && other.GetComponent<CharacterControllerScript>().GetBackdash() == false)
+                    if (_flashback == false && dejaFait == false && other.tag == "Player" && other.GetComponent<CharacterControllerScript>().GetBackdash() == false)
                     {
                         _manager.GetComponent<CinematicManager>().SetGo();
                         dejaFait = true;
