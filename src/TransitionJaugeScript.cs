@@ -66,6 +66,7 @@ public class TransitionJaugeScript : MonoBehaviour {
 		if(lesJauge[5].value >= lesJauge[5].maxValue)
 		{
 			i = 0;
+			goFadeOut = false;
 
 			if(nextLevel != "none")
 				SceneManager.LoadScene(nextLevel);
