@@ -7,6 +7,7 @@ using UnityEngine;
 public class TriggerChoice : MonoBehaviour
 {
     public string _key;
+    private bool _applied;
 
     // Use this for initialization
     void Start()
@@ -25,8 +26,18 @@ public class TriggerChoice : MonoBehaviour
             if (SwitchController.interrupteurs["activeChoice"] == true)
             {
                 ChoiceControl.instance.choiceKeys[_key] = 1;
-                SwitchController.TurnSwitch("activeChoice", false);
+                _applied = true;
             }
+        }
+    }
+
+    // Turns the switch off after every instance has run its Update this frame
+    void LateUpdate()
+    {
+        if (_applied)
+        {
+            _applied = false;
+            SwitchController.TurnSwitch("activeChoice", false);
         }
     }
 }
