@@ -41,6 +41,8 @@ public class TriggerNbRouxbot : MonoBehaviour
             if (InputManager.instance.validateKeyWithoutA == true || InputManager.instance.jumpKey == true)
             {
                 _textOn = false;
+                _canvasBulle.enabled = false;
+                _cible.transform.GetComponentsInChildren<Transform>()[1].gameObject.GetComponent<Animator>().SetInteger("NumBouche", 0);
                 StartCoroutine(_manager.GetComponent<CinematicManager>().WaitPause(0.0f, "activate", false));
             }
         }
