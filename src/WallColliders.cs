@@ -1,14 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Records whether this trigger overlaps movable objects ("Moving", "Caisse") or "Walls". Each flag
-/// is a single bool, not a count, so leaving one of two overlapping colliders clears it while the
-/// other is still inside.
+/// Records whether this trigger overlaps movable objects ("Moving", "Caisse") or "Walls". The colliding
+/// flag is a single bool, not a count, so leaving one of two overlapping movable colliders clears it
+/// while the other is still inside. The walling flag follows a count of overlapped walls.
 /// </summary>
 public class WallColliders : MonoBehaviour {
 
     private bool isColliding;
     private bool isWalling;
+    private int wallCount;
 
     private bool CollideHorizontal;
     private bool CollideVertical;
@@ -25,6 +26,7 @@ public class WallColliders : MonoBehaviour {
 
         if (other.tag == "Walls")
         {
+            wallCount++;
             isWalling = true;
         }
 
@@ -45,7 +47,8 @@ public class WallColliders : MonoBehaviour {
 
         if (other.tag == "Walls")
         {
-            isWalling = false;
+            wallCount--;
+            isWalling = wallCount > 0;
         }
 
     }
