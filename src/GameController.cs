@@ -455,6 +455,8 @@ public class GameController : MonoBehaviour
         }
         if(_endWorld && DataControl.control._dicoWorldData.ContainsKey("World" + numMonde.ToString()))
         {
+            DataControl.control._dicoWorldData["World" + numMonde.ToString()].Time = 0;
+            DataControl.control._dicoWorldData["World" + numMonde.ToString()].Deaths = 0;
             foreach(KeyValuePair<string, DataControl.LevelData> data in DataControl.control._dicoData)
             {
                 if(data.Value.numWorld == numMonde)
