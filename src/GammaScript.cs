@@ -401,7 +401,8 @@ public class GammaScript : MonoBehaviour
                 {
                     foreach (Transform t in Bibliotheque.bibliotheque["projectiles"].transform.GetComponentsInChildren<Transform>())
                     {
-                        Destroy(t.gameObject);
+                        if(t != Bibliotheque.bibliotheque["projectiles"].transform)
+                            Destroy(t.gameObject);
                     }
                 }
 
