@@ -43,12 +43,12 @@ public class SelectionController : MonoBehaviour
                     StartCoroutine(LeaveSelection());
                 }
             }
+            if (EventSystem.current.currentSelectedGameObject == null || EventSystem.current.currentSelectedGameObject.GetComponent<Button>() == null)
+                return;
             if (InputManager.instance.UpKey) { // On change les niveaux avec les touches / boutons
                 // _state records the last direction pressed; HideScreen slides a panel away only
                 // after a down move (1).
                 _state = -1;
-                // Assumes the selected object has a Button; a null selection or another component
-                // throws here.
                 if (EventSystem.current.currentSelectedGameObject.GetComponent<Button>().navigation.selectOnUp != null) {
                     SoundScript.instance.PlaySound("move_menu", 1.0f, 0.0f, true, 0f);
                     EventSystem.current.SetSelectedGameObject(EventSystem.current.currentSelectedGameObject.GetComponent<Button>().navigation.selectOnUp.gameObject);
