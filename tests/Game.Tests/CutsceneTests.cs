@@ -83,6 +83,9 @@ public class CutsceneTests : Play
     {
         string lines = System.IO.Path.Combine(System.AppContext.BaseDirectory, "DialogLines");
         SmartLocalization.LanguageManager.LanguageFolders.Add(lines);
+        // A machine that writes decimals with a comma reads the lines' times all the same.
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
         try
         {
             SmartLocalization.LanguageManager.Instance.ChangeLanguage("en");
@@ -111,7 +114,11 @@ public class CutsceneTests : Play
             Assert.True(SwitchController.interrupteurs["talked"]);
             Assert.Empty(Host.Errors);
         }
-        finally { SmartLocalization.LanguageManager.LanguageFolders.Remove(lines); }
+        finally
+        {
+            SmartLocalization.LanguageManager.LanguageFolders.Remove(lines);
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -21,7 +21,7 @@ public class LevelTests : Play
     [Fact]
     public void ALevelSavesItselfAndItsExitLoadsTheNextLevel()
     {
-        PlayLevel("level1_1", game => Exit(3));
+        PlayLevel("level1_1", game => { Exit(3); game._endWorld = true; });
         string save = Path.Combine(dataPath, "data.dat");
         Assert.True(File.Exists(save));
         DataControl.control.nomLevel = "";
@@ -33,6 +33,11 @@ public class LevelTests : Play
         Line(KeyCode.RightArrow);
         Host.Run(3);
         Assert.Equal("level1_2", ActiveScene);
+
+        Host.LoadSceneNow("level1_1");
+        Line(KeyCode.RightArrow);
+        Host.Run(3);
+        Assert.Equal(DataControl.control._dicoData["level1_1"].Time, DataControl.control._dicoWorldData["World1"].Time);
         Assert.Empty(Host.Errors);
     }
 
@@ -117,6 +122,7 @@ public class LevelTests : Play
         Host.Frame();
         Assert.True(chara.anim.GetBool("WallJump"));
         Assert.True(body.velocity.y > 5);
+        Assert.True(body.velocity.x < 0);
         Assert.Empty(Host.Errors);
     }
 
