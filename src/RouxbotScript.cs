@@ -63,7 +63,7 @@ public class RouxbotScript : EnemyScript {
 
     private void Awake()
     {
-        coeur_prefab = Resources.Load<GameObject>("Prefabs/Foes/Coeur") as GameObject;
+        coeur_prefab = Resources.Load<GameObject>("Prefabs/Foes/Coeur");
     }
 
     // Use this for initialization

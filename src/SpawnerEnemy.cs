@@ -19,7 +19,7 @@ public class SpawnerEnemy : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		_rouxbot = Resources.Load<GameObject>("Prefabs/Foes/Rouxbot") as GameObject;
+		_rouxbot = Resources.Load<GameObject>("Prefabs/Foes/Rouxbot");
 	}
 
 	void Start(){

@@ -14,7 +14,7 @@ public class TourelleScript : MonoBehaviour {
 
     private void Awake()
     {
-        projectile_prefab = Resources.Load<GameObject>("Prefabs/Foes/Projectile") as GameObject;
+        projectile_prefab = Resources.Load<GameObject>("Prefabs/Foes/Projectile");
     }
 
     void Start () {
