@@ -191,10 +191,16 @@ public class DataControl : MonoBehaviour
             FileStream file = File.Open(Application.dataPath + "/data.dat", FileMode.Open);
 
             //Object instantiation 
-            PlayerData data = (PlayerData)bf.Deserialize(file);
-
-            //Close the file 
-            file.Close();
+            PlayerData data;
+            try
+            {
+                data = (PlayerData)bf.Deserialize(file);
+            }
+            finally
+            {
+                //Close the file, read or refused
+                file.Close();
+            }
 
             //// decode un string en byte
             byte[] highLVLByte = Convert.FromBase64String(data.nomLevel);
@@ -317,23 +323,23 @@ public class DataControl : MonoBehaviour
                 _dicoData[_myContainer._data[i].name].name = _myContainer._data[i].name;
                 _dicoData[_myContainer._data[i].name].Deaths = _myContainer._data[i].Deaths;
                 _dicoData[_myContainer._data[i].name].Time = _myContainer._data[i].Time;
+                _dicoData[_myContainer._data[i].name].numWorld = _myContainer._data[i].numWorld;
             }
         }
     }
 
     public void CleanDataBeta()
     {
-        // Only level entries are cleared; _myContainer stays set, which still blocks further
-        // LoadDataBeta calls.
+        // Level entries and the loaded container are cleared, so LoadDataBeta can read another file.
         _dicoData.Clear();
+        _myContainer = null;
     }
 
     [System.Serializable]
     public class LevelData
     {
         /// <summary>
-        /// Stored as the "Level" attribute; numWorld is serialized as an element but is not copied
-        /// by LoadDataBeta.
+        /// Stored as the "Level" attribute; numWorld, Time and Deaths are elements.
         /// </summary>
         [XmlAttribute("Level")]
         public string name;

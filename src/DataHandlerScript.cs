@@ -37,11 +37,11 @@ public class DataHandlerScript : MonoBehaviour
     void DisplayStats()
     {
         // Each file is read into DataControl's dictionary and then cleared, so per-file entries
-        // never mix; _dicoLevel keeps the running sum.
+        // never mix; _dicoLevel keeps the running sum. What was loaded before is cleared first, so
+        // the first file's title shows that file's levels.
+        DataControl.control.CleanDataBeta();
         for(int i =0;i<_nameFiles.Length; i++)
         {
-            // LoadDataBeta returns early once _myContainer is set, so after the first successful
-            // read later files may add nothing.
             DataControl.control.LoadDataBeta(Application.dataPath + "/Data/dataLevels" + _nameFiles[i] + ".xml");
             GameObject parent = new GameObject(_nameFiles[i]);
             parent.transform.SetParent(_myCanvas.transform);

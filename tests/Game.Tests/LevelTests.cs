@@ -39,6 +39,15 @@ public class LevelTests : Play
         Host.Run(3);
         Assert.Equal(DataControl.control._dicoData["level1_1"].Time, DataControl.control._dicoWorldData["World1"].Time);
         Assert.Empty(Host.Errors);
+
+        // After a restart the saved level keeps its world, so the world's end counts it.
+        Scenes.Register();
+        PlayLevel("level1_2", game => { Exit(3); game._endWorld = true; });
+        Assert.Equal(1, DataControl.control._dicoData["level1_1"].numWorld);
+        float saved = DataControl.control._dicoData["level1_1"].Time;
+        Line(KeyCode.RightArrow);
+        Host.Run(3);
+        Assert.Equal(saved + DataControl.control._dicoData["level1_2"].Time, DataControl.control._dicoWorldData["World1"].Time, 3);
     }
 
     [Fact]

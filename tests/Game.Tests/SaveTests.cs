@@ -53,5 +53,13 @@ public class SaveTests : Play
             new BinaryFormatter().Serialize(file, new System.Collections.Generic.List<string> { "level1_1" });
         }
         Assert.Throws<SerializationException>(() => DataControl.control.Load());
+
+        // The refused file is closed, so the next level start saves over it.
+        LevelScene.Register("level1_1", 1, 1);
+        Host.LoadSceneNow("level1_1");
+        Host.Run(0.1f);
+        DataControl.control.Load();
+        Assert.Equal("level1_1", DataControl.control.nomLevel);
+        Assert.Empty(Host.Errors);
     }
 }

@@ -160,12 +160,16 @@ public class ScreensTests : Play
         Directory.CreateDirectory(Path.Combine(dataPath, "Data"));
         File.WriteAllText(Path.Combine(dataPath, "Data", "dataLevelsAlice.xml"),
             "<DataCollection><Levels><Level Level=\"level1_1\"><numWorld>1</numWorld><Time>70</Time><Deaths>6</Deaths></Level></Levels></DataCollection>");
+        File.WriteAllText(Path.Combine(dataPath, "Data", "dataLevelsBob.xml"),
+            "<DataCollection><Levels><Level Level=\"level1_3\"><numWorld>1</numWorld><Time>5</Time><Deaths>1</Deaths></Level></Levels></DataCollection>");
+        File.WriteAllText(Path.Combine(dataPath, "dataLevels.xml"),
+            "<DataCollection><Levels><Level Level=\"level2_1\"><numWorld>2</numWorld><Time>9</Time><Deaths>0</Deaths></Level></Levels></DataCollection>");
         Host.ScenesInBuild.AddRange(new[] { "splashScreen", "language_menu", "level1_1" });
         StartThenLoad("debug", () =>
         {
             GameObject canvas = Canvas();
             DataHandlerScript stats = new GameObject("Stats").AddComponent<DataHandlerScript>();
-            stats._nameFiles = new[] { "Alice" };
+            stats._nameFiles = new[] { "Alice", "Bob" };
             stats._myCanvas = canvas.GetComponent<Canvas>();
             stats._textName = Text("Name").GetComponent<Text>();
             new GameObject("TestXML").AddComponent<TestXMLScript>()._nameLevels = new[] { "level1_1", "level1_2" };
@@ -179,6 +183,12 @@ public class ScreensTests : Play
         });
         Assert.Equal("Alice", TextOf("Alice"));
         Assert.Contains("<color=#E80E0E>Death: 6</color>", TextOf("newGo"));
+        foreach (string[] file in new[] { new[] { "Alice", "level1_1" }, new[] { "Bob", "level1_3" } })
+        {
+            float titleY = GameObject.Find(file[0]).transform.position.y;
+            Text[] levels = System.Array.FindAll(Canvas().GetComponentsInChildren<Text>(), t => t.name == "newGo" && t.transform.position.y == titleY + 0.5f);
+            Assert.Equal("<b>" + file[1] + "</b>", Assert.Single(levels).text.Split('\n')[0]);
+        }
 
         Line(KeyCode.DownArrow);
         Assert.True(((MovieTexture)GameObject.Find("Video").GetComponent<Renderer>().material.mainTexture).isPlaying);
