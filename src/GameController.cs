@@ -400,7 +400,7 @@ public class GameController : MonoBehaviour
     IEnumerator CooldownDeath(float valueWait)
     {
         cooldownOK = true; 
-        yield return new WaitForSeconds(0.25f);
+        yield return new WaitForSeconds(valueWait);
         SceneManager.LoadScene(SceneManager.GetActiveScene().name, LoadSceneMode.Single);
     }
 

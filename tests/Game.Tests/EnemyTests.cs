@@ -742,6 +742,7 @@ public class EnemyTests : Play
             script._startCS = new GameObject("AfterBoss1");
             script._startCS.SetActive(false);
             new GameObject("Boss1Switch").AddComponent<TriggerActiveBossv1>();
+            LevelScene.Zone<DeathCharacter>("Spikes", -30);
         }, Flyer);
         Host.LoadSceneNow(Scenes.First);
         Host.Frame();
@@ -769,6 +770,13 @@ public class EnemyTests : Play
         Assert.NotNull(GameObject.Find("AfterBoss1"));
         Assert.True(DataControl.control._dicoData["vridniXFinal_1"].Time > 0);
         Assert.Empty(Host.Errors);
+
+        // A death in this flashback level reloads it after one second.
+        hero.position = new Vector3(-30, 0, 0);
+        Host.Run(0.6f);
+        Assert.NotNull(GameObject.Find("AfterBoss1"));
+        Host.Run(0.6f);
+        Assert.Null(GameObject.Find("AfterBoss1"));
     }
 
     /// <summary>Herayin as her prefab holds her: the flower's strike is a child, off until a flower is picked.</summary>
