@@ -8,8 +8,13 @@ public class BlockSave : MonoBehaviour
 {
     void Start()
     {
-        // Set on start and never cleared here, so saving stays blocked until other code lowers it.
+        // Set on start and lowered when this scene's object goes away.
         DataControl.control._stopSave = true; // On lève le flag comme quoi on ne peut pas sauvegarder
+    }
+
+    void OnDestroy()
+    {
+        DataControl.control._stopSave = false;
     }
 
     void Update () {
