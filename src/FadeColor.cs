@@ -167,16 +167,17 @@ public class FadeColor : MonoBehaviour {
         _suite = suite;
         _pause = pause;
         // An end alpha equal to the current one counts as an increase and ends on the first call.
+        // Starting a fade clears the other direction, so only one runs.
         if (_endAlpha < _alphaTemp)
         {
             _alphaDecrease = true;
+            _alphaIncrease = false;
 
         }
         else
         {
-            // The opposite flag is not cleared, so a fade started in the other direction before
-            // the first one ends leaves both running.
             _alphaIncrease = true;
+            _alphaDecrease = false;
 
         }
 
