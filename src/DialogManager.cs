@@ -238,11 +238,9 @@ public class DialogManager : MonoBehaviour
             //Pour mettre la bouche dans l'animator
             if(tabPersos[tabDialogs[compteur]._cible] != null)
             {
-                // Because && binds tighter than ||, the vridniX name check and the mouth check
-                // apply only to the value 1 case; any speaker whose last child's animator holds 11
-                // takes this branch.
+                // The vridniX name check and the mouth check apply to both values, 1 and 11.
                 if(tabPersos[tabDialogs[compteur]._cible].name == "vridniX" 
-                && tabPersos[tabDialogs[compteur]._cible].GetComponentsInChildren<Transform>()[tabPersos[tabDialogs[compteur]._cible].GetComponentsInChildren<Transform>().Length-1].GetComponent<Animator>().GetInteger("NumAnimScenario") == 1 || tabPersos[tabDialogs[compteur]._cible].GetComponentsInChildren<Transform>()[tabPersos[tabDialogs[compteur]._cible].GetComponentsInChildren<Transform>().Length-1].GetComponent<Animator>().GetInteger("NumAnimScenario") == 11
+                && (tabPersos[tabDialogs[compteur]._cible].GetComponentsInChildren<Transform>()[tabPersos[tabDialogs[compteur]._cible].GetComponentsInChildren<Transform>().Length-1].GetComponent<Animator>().GetInteger("NumAnimScenario") == 1 || tabPersos[tabDialogs[compteur]._cible].GetComponentsInChildren<Transform>()[tabPersos[tabDialogs[compteur]._cible].GetComponentsInChildren<Transform>().Length-1].GetComponent<Animator>().GetInteger("NumAnimScenario") == 11)
                 && !tabDialogs[compteur]._mouthClosed)
                 {
                     // The last child transform holds the expression animator, while child index 1
