@@ -12,8 +12,8 @@ public class ActionEnableControl : MonoBehaviour {
 		if(cible == null)
 			cible = GameObject.Find(nameCible);
 
-		// The player characters use controlOK. "Toutou" and "Alpha" ignore enable: one is started,
-		// the other is always told Stop(false).
+		// The player characters use controlOK. "Toutou" ignores enable and is started; "Alpha" is
+		// held still while enable is false.
 		if(cible.name == "vridniX" || cible.name == "Vilbel")
 		{
 			cible.GetComponent<CharacterControllerScript>().controlOK = enable;
@@ -24,7 +24,7 @@ public class ActionEnableControl : MonoBehaviour {
         }
 		else if(cible.name == "Alpha")
 		{
-			cible.GetComponent<AlphaScript>().Stop(false);
+			cible.GetComponent<AlphaScript>().Stop(!enable);
 		}
 		else
         {
