@@ -73,6 +73,7 @@ public class ActionRing : MonoBehaviour
         Bibliotheque.bibliotheque["soundScript"].GetComponent<SoundScript>().PlaySound("ringtone");
 
         _cible = cible;
+        compteur = 0;
 
         StartCoroutine(ReShake());
     }
@@ -84,7 +85,7 @@ public class ActionRing : MonoBehaviour
     IEnumerator ReShake()
     {
         _cible.GetComponent<CameraShake>().Shake(_cible, 0.0007f, 0.08f, false, 0f, 0, false);
-        // compteur is never reset, so the longer gap keeps its count across rings.
+        // compteur counts this ring's shakes; RingPhone resets it for each ring.
         if(compteur % 3 == 0 && compteur != 0)
         { 
             yield return new WaitForSeconds(2.15f);
