@@ -4,8 +4,7 @@ using UnityStandardAssets.ImageEffects;
 
 public class TriggerActiveTilt : MonoBehaviour {
     /// <summary>
-    /// firstOK makes the effect enable only once; after switching off, a later switch-on does not
-    /// enable it again.
+    /// firstOK makes the effect enable once per switch-on; switching off re-arms it.
     /// </summary>
     bool firstOK;
     // Use this for initialization
@@ -30,6 +29,7 @@ public class TriggerActiveTilt : MonoBehaviour {
             if (SwitchController.interrupteurs["activeTilt"] == false)
             {
                 Camera.main.GetComponent<TiltShift>().enabled = false;
+                firstOK = false;
             }
         }
 
