@@ -12,6 +12,8 @@ public class StartDemoController : MonoBehaviour
 
     public string _nameLevel = "chambre_beginning";
 
+    private bool _changing;
+
 
     void Start()
     {
@@ -23,11 +25,11 @@ public class StartDemoController : MonoBehaviour
 
     void Update()
     {
-        if(InputManager.instance.validateKey || InputManager.instance.jumpKey)
+        if((InputManager.instance.validateKey || InputManager.instance.jumpKey) && !_changing)
         {
 
-            // Each confirm press starts another coroutine; nothing here stops repeats during the
-            // one-second wait.
+            // One confirm press starts one change; later presses during the wait are ignored.
+            _changing = true;
             StartCoroutine(CooldownChangeScene());
         }
 
