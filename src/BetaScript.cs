@@ -466,14 +466,15 @@ public class BetaScript : EnemyScript {
             GameObject.Find("TrogogluxController").GetComponent<TrogogluxController>().UpdateNumber();
 
             // When the last Trogoglux dies, the doppelganger group, every projectile and every
-            // plant are removed.
+            // plant are removed; the projectiles container stays.
             if (GameObject.Find("TrogogluxController").GetComponent<TrogogluxController>()._nbTrogoglux == 0)
             {
                 Destroy(_parent);
                 //delete des projectiles/plantes
                 foreach(Transform t in Bibliotheque.bibliotheque["projectiles"].transform.GetComponentsInChildren<Transform>())
                 {
-                    Destroy(t.gameObject);
+                    if(t != Bibliotheque.bibliotheque["projectiles"].transform)
+                        Destroy(t.gameObject);
                 }
 
                 foreach(GameObject g in GameObject.FindGameObjectsWithTag("Plant"))

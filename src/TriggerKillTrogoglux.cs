@@ -24,6 +24,8 @@ public class TriggerKillTrogoglux : MonoBehaviour
         if (other.tag == "Trogoglux" && other.isTrigger)
         {
             Destroy(other.gameObject);
+            // Untagged first, since the destroyed Trog is still found until the end of the frame.
+            other.tag = "Untagged";
             GameObject.Find("TrogogluxController").GetComponent<TrogogluxController>().UpdateNumber();
         }
     }
