@@ -102,7 +102,7 @@ public class PrisonZone : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.2f);
 		// Runs 0.2s after the decrement. With a starting count of 5, the first drop reads index
-		// 5-4 = 1, so index 0 is never shown.
-		_fissures[_nbStagiaireMax - _nbStagiaires].SetActive(true);
+		// 5-4-1 = 0.
+		_fissures[_nbStagiaireMax - _nbStagiaires - 1].SetActive(true);
 	}
 }
