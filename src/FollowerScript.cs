@@ -45,7 +45,7 @@ public class FollowerScript : MonoBehaviour {
 	[HideInInspector] public bool _firstGo = true;
 	private bool go;
 
-	private int lifePoints = 2;
+	private int lifePoints = 3;
 
 	private bool playerDead;
 	public LayerMask vridnix;
@@ -548,8 +548,8 @@ public class FollowerScript : MonoBehaviour {
 
 
 	/// <summary>
-	/// Decrement happens before the check, so starting at 2 the first hit leaves 1 and the else
-	/// branch runs; the lifePoints == 2 branch needs a higher start value.
+	/// Decrement happens before the check: starting at 3, the first hit leaves 2 and wounds him,
+	/// the second leaves 1 and speeds him up.
 	/// </summary>
 	private void HurtToutou () {
 
