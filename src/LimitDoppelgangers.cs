@@ -21,9 +21,8 @@ public class LimitDoppelgangers : MonoBehaviour
     {
         if (_maxSpawn)
         {
-            // Accumulates fixedDeltaTime inside Update, so the reset follows the frame count
-            // rather than real seconds.
-            _cooldown += Time.fixedDeltaTime;
+            // Counts the frame's scaled time, so a pause does not run the reset down.
+            _cooldown += Time.deltaTime;
             if (_cooldown > _cooldownMax)
             {
                 _nbDoppelSpawned = 0;
