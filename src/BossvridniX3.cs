@@ -41,6 +41,7 @@ public class BossvridniX3 : MonoBehaviour {
 
 	private bool isAttach;	// permet de savoir si le personnage est colle au ciel ou non
 	private bool ceilJump;	// permet de savoir si le personnage a touche le ciel
+	private Coroutine launchJumpRoutine;
 
 	public float yRayCeil;	// la position en Y pour le rayon du ciel
 	public float lengthRayCeil;	// la longueur du rayon pour le ciel
@@ -563,9 +564,10 @@ public class BossvridniX3 : MonoBehaviour {
 				}
 
 					// s'il peut se coller au plafond
-				if(isAttach)
+				// One delayed ceiling jump is started per attachment, and it ends the attachment.
+				if(isAttach && launchJumpRoutine == null)
 				{
-					StartCoroutine(LaunchJump());
+					launchJumpRoutine = StartCoroutine(LaunchJump());
 				}
 
 					// s'il peut retourner le personnage de droite a gauche
@@ -1088,6 +1090,11 @@ public class BossvridniX3 : MonoBehaviour {
 
 		GetComponent<Rigidbody2D>().gravityScale = 1;
 		stopSound("ceiling hang");
+		if(launchJumpRoutine != null)
+		{
+			StopCoroutine(launchJumpRoutine);
+			launchJumpRoutine = null;
+		}
 		isAttach = false;
 	}
 
