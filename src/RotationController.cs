@@ -297,9 +297,9 @@ public class RotationController : MonoBehaviour
                 }
             }
 
-            // LerpThis may end the turn and clear _isLerping, so the flag is tested again before
-            // the per-frame rotations are applied.
-            LerpThis();
+            // LerpThis tells whether this is the turn's last step. The per-frame rotations are
+            // applied to it as well, then the turn ends below.
+            bool lastStep = LerpThis();
             if (_isLerping)
             {
                 if (!gameControllerScript.flashback)
@@ -376,6 +376,13 @@ public class RotationController : MonoBehaviour
                         }
                     }
                 }
+            }
+            if (lastStep)
+            {
+                _isLerping = false;
+                rotate = false;
+                cameraOK = true;
+                finRotation();
             }
         }
         else if (cameraOK)
@@ -535,7 +542,7 @@ public class RotationController : MonoBehaviour
         RotationUpdate();
     }
 
-    void LerpThis()
+    bool LerpThis()
     {
         float timeSinceStarted = Time.time - _timeLerp;
         // The turn always lasts 0.6 s, whatever its size, so a half turn (sens 2) spins twice as
@@ -611,15 +618,9 @@ public class RotationController : MonoBehaviour
             }
         }
 
-        // Ending the turn here, inside FixedUpdate, makes the caller's "if (_isLerping)" skip the
-        // last per-frame rotations. finRotation then sets the final state directly.
-        if (percentageComplete >= 1.0f)
-        {
-            _isLerping = false;
-            rotate = false;
-            cameraOK = true;
-            finRotation();
-        }
+        // The turn ends in FixedUpdate once this last step has reached the camera and enemies too.
+        // finRotation then sets the final state directly.
+        return percentageComplete >= 1.0f;
     }
 
     IEnumerator PowerJump()
