@@ -103,7 +103,10 @@ public class EnemyTests : Play
             pick._cibleRamassage = carry;
             pick._body = body;
             creature.AddComponent<ActionMoveCamera>();
-            LevelScene.Zone<PrisonZone>("Prison", -4)._nbStagiaires = 2;
+            PrisonZone prison = LevelScene.Zone<PrisonZone>("Prison", -4);
+            prison._nbStagiaires = 3;
+            prison._fissures = new[] { new GameObject("Crack0") };
+            prison._fissures[0].SetActive(false);
         });
         Transform player = LevelScene.Chara.transform;
         player.position = new Vector3(4, -0.1f, 0);
@@ -114,6 +117,8 @@ public class EnemyTests : Play
         Assert.True(GameObject.Find("CanvasBulle").GetComponent<Canvas>().enabled);
         Assert.Equal("Creature 1: let me out of here!", TextOf("BulleText"));
         Assert.Equal("Stagiaire", GameObject.Find("CanvasBulle").transform.parent.name);
+        Host.Run(0.2f);
+        Assert.NotNull(GameObject.Find("Crack0"));
         Assert.Empty(Host.Errors);
     }
 
@@ -232,12 +237,16 @@ public class EnemyTests : Play
     {
         PlayLevel(1, game =>
         {
-            GameObject toutou = Creature("Toutou", -6);
+            GameObject toutou = Creature("Toutou", -6, "Wound");
+            toutou.transform.GetChild(0).gameObject.AddComponent<SpriteRenderer>().enabled = false;
             toutou.AddComponent<AudioSource>();
             toutou.AddComponent<Animator>();
             FollowerScript follower = toutou.AddComponent<FollowerScript>();
             follower.leader = GameObject.Find("vridniX").transform;
             follower.speed = 100;
+            follower.starter2 = new GameObject("ToutouDeath");
+            follower.starter2.SetActive(false);
+            GameObject.Find("CinematicScripts").AddComponent<CameraShake>();
             new GameObject("ToutouSpeed").AddComponent<TriggerSpeedToutou>();
 
             GameObject end = new GameObject("EndPortal");
@@ -282,6 +291,24 @@ public class EnemyTests : Play
         SwitchController.TurnSwitch("VennEmpty", true);
         Host.Run(0.5f);
         Assert.InRange(venn.position.y, y + 2.7f, y + 3.1f);
+
+        // Two crate hits wound him and speed him up; the third kills him.
+        GameObject crate = new GameObject("Crate");
+        crate.tag = "Caisse";
+        crate.AddComponent<Rigidbody2D>().gravityScale = 0;
+        crate.AddComponent<BoxCollider2D>().isTrigger = true;
+        SpriteRenderer wound = toutou.GetChild(0).GetComponent<SpriteRenderer>();
+        for (int hit = 1; hit <= 3; hit++)
+        {
+            crate.transform.position = toutou.position;
+            crate.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
+            Host.Frame();
+            Assert.Equal(hit == 1, wound.enabled);
+            Assert.Equal(hit == 3, GameObject.Find("ToutouDeath") != null);
+            if (hit < 3) Assert.Equal(hit == 1 ? 180f : 210f, toutou.GetComponent<FollowerScript>().speed);
+            crate.transform.position = new Vector3(100, 100, 0);
+            Host.Run(1.2f);
+        }
         Assert.Empty(Host.Errors);
     }
 
@@ -401,6 +428,35 @@ public class EnemyTests : Play
         Assert.True(shot.position.x < x);
         Host.Run(2);
         Assert.True(TryAgainScript.instance.alreadyDead);
+        Assert.Empty(Host.Errors);
+
+        // The Alpha dies, then a Beta, the last Trog: the shots go, their container stays.
+        TrogogluxController trogs = new GameObject("TrogogluxController").AddComponent<TrogogluxController>();
+        trogs._startCutscene = new GameObject("TrogsGone");
+        trogs._startCutscene.SetActive(false);
+        GameObject beta = Creature("Beta", 30, "GroundCheck", "Body", "Hat");
+        beta.tag = "Trogoglux";
+        BetaScript betaScript = beta.AddComponent<BetaScript>();
+        betaScript.groundCheck = Feet(beta, 0);
+        betaScript._ready = false;
+        Host.Frame();
+        GameObject.Find("Alpha").GetComponent<AlphaScript>().TakeDamage();
+        betaScript.LoseHealth();
+        Host.Frame();
+        Assert.NotNull(GameObject.Find("Projectiles"));
+        Assert.NotNull(GameObject.Find("TrogsGone"));
+
+        // A Trog that leaves through the kill zone as the last one starts the cutscene.
+        trogs._startCutscene.SetActive(false);
+        LevelScene.Zone<TriggerKillTrogoglux>("KillZone", 40);
+        GameObject runaway = Creature("Runaway", 40);
+        runaway.tag = "Trogoglux";
+        runaway.GetComponent<BoxCollider2D>().isTrigger = true;
+        Host.Frame();
+        runaway.transform.position = new Vector3(50, -0.1f, 0);
+        Host.Frame();
+        Assert.Null(GameObject.Find("Runaway"));
+        Assert.NotNull(GameObject.Find("TrogsGone"));
         Assert.Empty(Host.Errors);
     }
 

@@ -231,6 +231,9 @@ public class LevelTests : Play
         {
             Camera.main.gameObject.AddComponent<CameraShake>();
             new GameObject("Hoops");
+            GameObject guard = new GameObject("Guard");
+            guard.transform.SetParent(new GameObject("Trogogluxes").transform);
+            guard.transform.position = new Vector3(5, -0.1f, 0);
             new GameObject("RotationController").AddComponent<RotationController>();
             GameObject level = new GameObject("Level");
             level.tag = "Level";
@@ -243,11 +246,17 @@ public class LevelTests : Play
             LevelScene.Zone<TriggerCheckpoint>("Checkpoint", 6);
             LevelScene.Zone<DeathCharacter>("Spikes", 8);
         });
+        // Some seconds into the run, float game time makes the turn's 30th physics step its last,
+        // a full thirtieth of the turn.
+        Host.Run(8);
         Line(KeyCode.RightArrow);
         Host.Run(2);
         RotationController rotation = GameObject.Find("RotationController").GetComponent<RotationController>();
         Assert.Equal(1, rotation.GetRotationState());
         Assert.Equal(270f, GameObject.Find("Level").transform.eulerAngles.z, 0);
+        Vector3 guardAt = GameObject.Find("Guard").transform.position;
+        Assert.InRange(guardAt.x, -0.15f, -0.05f);
+        Assert.InRange(guardAt.y, -5.05f, -4.95f);
         LevelScene.Chara.transform.position = new Vector3(6, 0, 0);
         Host.Run(0.1f);
         LevelScene.Chara.transform.position = new Vector3(8, 0, 0);
