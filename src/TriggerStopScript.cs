@@ -227,7 +227,7 @@ public class TriggerStopScript : MonoBehaviour {
 
 				if (_restart == true)
 				{
-					StartCoroutine(RestartHoop(other.transform.parent.gameObject, RoxboSens, RouxbotSpeed));
+					StartCoroutine(RestartRouxbot(other.transform.parent.gameObject, RoxboSens, RouxbotSpeed));
 				}
 			}
 		}
@@ -294,6 +294,25 @@ public class TriggerStopScript : MonoBehaviour {
 			cible.GetComponent<HoopScript>().Flip(true);
 		}
 		
+	}
+
+	/// <summary>
+	/// Works like RestartHoop, for a Rouxbot.
+	/// </summary>
+	IEnumerator RestartRouxbot(GameObject cible, int sens, float speed)
+	{
+		yield return new WaitForSeconds(0.5f);
+		if (cible.GetComponent<RouxbotScript>().getImmobile() == true)
+		{
+			cible.GetComponent<RouxbotScript>().setImmobile(false);
+			cible.GetComponent<RouxbotScript>().anim.SetBool("Depart", true);
+			cible.GetComponent<RouxbotScript>().Move(-sens, speed);
+		}
+		yield return new WaitForSeconds(0.05f);
+		if ((-sens == -1 && cible.transform.localScale.x == 1)||(-sens == 1 && cible.transform.localScale.x == -1))
+		{
+			cible.GetComponent<RouxbotScript>().Flip(true);
+		}
 	}
 
 	/// <summary>

@@ -162,6 +162,19 @@ public class EnemyTests : Play
             kill.isTrigger = true;
             kill.gameObject.AddComponent<BodyF1Script>();
             foreach (Transform part in megamolon.transform) if (part.GetComponent<Animator>() == null) part.gameObject.AddComponent<Animator>();
+
+            GameObject rouxbot = Creature("Rouxbot", -20, "Hat", "Body0", "Body1", "Button", "GroundCheck", "Sounds");
+            RouxbotScript robot = rouxbot.AddComponent<RouxbotScript>();
+            robot.groundCheck = Feet(rouxbot, 4);
+            robot.sens = -1;
+            robot.maxSpeed = 2;
+            robot.whatIsGround = 1 << LevelScene.GroundLayer;
+            robot.whatIsWall = 1 << LevelScene.WallLayer;
+            rouxbot.transform.GetChild(5).gameObject.AddComponent<SoundScriptPerso>();
+            GameObject robotBody = rouxbot.transform.GetChild(2).gameObject;
+            robotBody.tag = "Rouxbot";
+            robotBody.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.8f);
+            LevelScene.Zone<TriggerStopScript>("StopZone", -22)._restart = true;
         });
         HoopScript hoop = GameObject.Find("ManHoop").GetComponent<HoopScript>();
         Assert.Equal(-2f, hoop.GetComponent<Rigidbody2D>().velocity.x, 3);
@@ -169,6 +182,9 @@ public class EnemyTests : Play
         Assert.Equal(1, hoop.sens);
         Assert.Equal(2f, hoop.GetComponent<Rigidbody2D>().velocity.x, 3);
         Assert.Equal(1f, hoop.transform.localScale.x);
+        RouxbotScript rouxbot = GameObject.Find("Rouxbot").GetComponent<RouxbotScript>();
+        Assert.Equal(1, rouxbot.sens);
+        Assert.Equal(2f, rouxbot.GetComponent<Rigidbody2D>().velocity.x, 3);
 
         GameController game = GameObject.Find("GameController").GetComponent<GameController>();
         MegamolonScript megamolon = GameObject.Find("Megamolon").GetComponent<MegamolonScript>();
