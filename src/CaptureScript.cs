@@ -40,11 +40,12 @@ public class CaptureScript : MonoBehaviour
             // The texture is destroyed right after encoding; only the PNG bytes are kept.
             Destroy(tex);
 
+            // Cleared before the files are written, so later frames are not saved even when a
+            // write fails.
+            grab = false;
+
             File.WriteAllBytes(Application.dataPath + "/SavedScreen.png", bytes);
             File.WriteAllBytes(Application.dataPath + "/Resources/SavedScreen.png", bytes);
-
-            // Cleared after a capture so later frames are not saved.
-            grab = false;
         }
     }
 
