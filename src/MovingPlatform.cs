@@ -18,11 +18,11 @@ public class MovingPlatform : MonoBehaviour {
 		if (target.y > transform.position.y) {
             state = 1;
 		}
-		if (target.x > transform.position.x) {
-            state = 2;
-		}
 		if (target.y < transform.position.y) {
             state = -1;
+		}
+		if (target.x > transform.position.x) {
+            state = 2;
 		}
 		if (target.x < transform.position.x) {
             state = -2;

@@ -159,7 +159,17 @@ public class LevelTests : Play
             moving.transform.SetParent(platform.transform);
             moving.transform.position = new Vector3(41, -5, 0);
             moving.AddComponent<MovingPlatform>().speed = 0.1f;
+            GameObject lift = new GameObject("Lift");
+            new GameObject("Low").transform.SetParent(lift.transform);
+            new GameObject("High").transform.SetParent(lift.transform);
+            lift.transform.GetChild(0).position = new Vector3(52, -7, 0);
+            lift.transform.GetChild(1).position = new Vector3(48, -3, 0);
+            GameObject diagonal = new GameObject("Diagonal");
+            diagonal.transform.SetParent(lift.transform);
+            diagonal.transform.position = new Vector3(50, -5, 0);
+            diagonal.AddComponent<MovingPlatform>();
         });
+        Assert.Equal(2, GameObject.Find("Diagonal").GetComponent<MovingPlatform>().state);
         CharacterControllerScript chara = LevelScene.Chara;
         Rigidbody2D body = chara.GetComponent<Rigidbody2D>();
         Input.Press(KeyCode.RightArrow);
