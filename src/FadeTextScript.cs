@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class FadeTextScript : MonoBehaviour {
 
@@ -15,6 +16,7 @@ public class FadeTextScript : MonoBehaviour {
 	void Start () {
 		fadeOK = false;
 		timeElapsed = 0;
+		myColor = GetComponent<Text>().color;
 
 		if(isInvisible)
 			myColor.a = 0;
@@ -22,7 +24,7 @@ public class FadeTextScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		
+		GetComponent<Text>().color = myColor;
 	}
 
 	public void FadeOut()

@@ -255,10 +255,19 @@ public class LevelTests : Play
             ball.sens = 1;
             LevelScene.Zone<TriggerCheckpoint>("Checkpoint", 6);
             LevelScene.Zone<DeathCharacter>("Spikes", 8);
+            ActivateText bonus = LevelScene.Zone<ActivateText>("Bonus", 0);
+            bonus.fadeOutTime = 1;
+            bonus.text = new GameObject("BonusText");
+            bonus.text.AddComponent<UnityEngine.UI.Text>();
+            bonus.text.AddComponent<FadeTextScript>().isInvisible = true;
         });
+        UnityEngine.UI.Text bonusText = GameObject.Find("BonusText").GetComponent<UnityEngine.UI.Text>();
+        Host.Run(0.4f);
+        Assert.InRange(bonusText.color.a, 0.3f, 0.7f);
         // Some seconds into the run, float game time makes the turn's 30th physics step its last,
         // a full thirtieth of the turn.
-        Host.Run(8);
+        Host.Run(7.6f);
+        Assert.True(bonusText.color.a < 0.01f);
         Line(KeyCode.RightArrow);
         Host.Run(2);
         RotationController rotation = GameObject.Find("RotationController").GetComponent<RotationController>();
